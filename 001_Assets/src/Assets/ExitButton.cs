@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ExitButton : MonoBehaviour {
+	
+	void OnMouseUp()
+	{
+		Application.Quit();
+	}
+}

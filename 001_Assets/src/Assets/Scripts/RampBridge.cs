@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class RampBridge : MonoBehaviour {
+	public GameObject RampSound1;
+	public GameObject RampSound2;
+	bool doOnce=true;
+	float timer;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (doOnce==false){
+			timer+=Time.deltaTime;
+			if (timer>=2){
+				timer=0;
+				doOnce=true;
+			}
+		}
+	}
+	void OnCollisionEnter(Collision collision){
+		if (collision.gameObject.tag=="Arrow"){
+			Destroy(Instantiate(RampSound1,transform.position, transform.rotation),2.0f);
+			RampSound1.audio.pitch=Random.Range(0.8f,1.2f);
+			RampSound1.audio.Play();
+		}
+		if (collision.gameObject.tag!="Arrow" && doOnce==true){
+			Destroy(Instantiate(RampSound2,transform.position, transform.rotation),2.0f);
+			RampSound2.audio.pitch=Random.Range(0.8f,1.2f);
+			RampSound2.audio.Play();
+			doOnce=false;
+		}
+		
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Implements communication between the rock and the minotaur
+/// </summary>
+[Serializable]
+public class MinotaurRelay : MonoBehaviour
+{
+	public	object topSequence = null;
+		
+	public MinotaurRelay() {
+	}
+	
+	public virtual void Start() {
+		topSequence = TopSequence.singleton;
+	}
+}
