@@ -16,11 +16,11 @@ public class MinoAudio : MonoBehaviour
 		
 		ulong delayed = System.Convert.ToUInt64(setting.delay * 44100);
 		audioSource.Play(delayed);
-		_instance.StartCoroutine(_instance.DestroyAudioSource(audioSource, setting.delay + setting.clip.length / setting.pitch));
+		_instance.StartCoroutine(_instance.DestroyAudioSource(audioSource, setting.delay + setting.audioClip.length / setting.pitch));
 	}
 	
 	public static void Play3DSound(AudioSetting setting, Vector3 pos) {
-		GameObject go = new GameObject("AudioSource: " + setting.clip.name);
+		GameObject go = new GameObject("AudioSource: " + setting.audioClip.name);
 		go.transform.position = pos;
 		go.transform.parent = _instance.transform;
 		AudioSource audioSource = go.AddComponent<AudioSource>();
@@ -28,7 +28,7 @@ public class MinoAudio : MonoBehaviour
 		
 		ulong delayed = System.Convert.ToUInt64(setting.delay * 44100);
 		audioSource.Play(delayed);
-		_instance.StartCoroutine(_instance.DestroyGameObject(go, setting.delay + setting.clip.length / setting.pitch));
+		_instance.StartCoroutine(_instance.DestroyGameObject(go, setting.delay + setting.audioClip.length / setting.pitch));
 	}
 	
 	IEnumerator DestroyAudioSource(AudioSource audioSource, float delay) {

@@ -61,6 +61,15 @@ public class AudioSetting {
 	public float volume		= 1.0f;
 	public float minDistance	= 10f;
 	public float maxDistance	= 30f;
+
+	public void SetupAudioSource(AudioSource audioSource) {
+		audioSource.clip = audioClip;
+		audioSource.pitch = pitch;
+		audioSource.volume = volume;
+		audioSource.rolloffMode		= AudioRolloffMode.Linear;
+		audioSource.minDistance		= minDistance;
+		audioSource.maxDistance		= maxDistance;
+	}
 }
 
 [Serializable]
