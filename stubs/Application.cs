@@ -30,8 +30,8 @@ namespace UnityEngine
 		}
 		public static void Quit() { quitRequested = true; }
 
-		// At the end of a frame: the old scene goes, the host builds the new one.
-		internal static void LoadPending()
+		// At the end of a frame (or by the host): the old scene goes, the host builds the new one.
+		public static void LoadPending()
 		{
 			if (pending < 0) return;
 			loadedLevel = pending;
@@ -65,6 +65,7 @@ namespace UnityEngine
 		public static void Release(string name) { held.Remove(Key(name)); up.Add(Key(name)); }  // host
 		public static void SetAxis(string name, float value) { axes[name] = value; }           // host
 		internal static void EndFrame() { down.Clear(); up.Clear(); }
+		internal static void Reset() { held.Clear(); axes.Clear(); EndFrame(); mousePosition = Vector3.zero; }
 
 		public static bool GetButtonDown(string name) { return down.Contains(Key(name)); }
 		public static bool GetButtonUp(string name) { return up.Contains(Key(name)); }

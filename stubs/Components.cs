@@ -27,6 +27,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		internal readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		public IEnumerable<KeyValuePair<string, object>> Values { get { return values; } }   // host
 		public Shader shader;
 		public Texture mainTexture;
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -112,6 +113,7 @@ namespace UnityEngine
 		}
 		public void Stop() { playing = null; }
 		public bool isPlaying { get { return playing && Time.time < startedAt + delay + playing.length / Math.Abs(pitch); } }
+		public AudioClip playingClip { get { return isPlaying ? playing : null; } }   // host
 	}
 	public static class AudioListener
 	{
@@ -154,6 +156,7 @@ namespace UnityEngine
 		public void CrossFade(string stateName, float fadeLength) { Play(stateName); }
 		public void Stop() { current = null; }
 		public bool isPlaying { get { return current != null && Time.time < startedAt + playTime; } }
+		public string playingName { get { return isPlaying ? current.name : null; } }   // host
 		internal override void OnCloned()
 		{
 			states = states.ToDictionary(s => s.Key, s => new AnimationState { name = s.Value.name, speed = s.Value.speed, length = s.Value.length });

@@ -83,6 +83,7 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class { return GetComponent(typeof(T)) as T; }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
+		public T[] GetComponents<T>() where T : class { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 		public T[] GetComponentsInChildren<T>() where T : class
 		{
 			List<T> found = new List<T>();
@@ -264,6 +265,15 @@ namespace UnityEngine
 		{
 			foreach (GameObject o in go.SelfAndChildren()) o.isPrefab = true;
 			return go;
+		}
+		// Host: a fresh run: no objects, prefs, inputs or settings of an earlier one.
+		public static void Reset()
+		{
+			objects.Clear(); pendingAwake.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
+			PlayerPrefs.values.Clear(); Physics.ignoredLayers.Clear(); Physics.ignoredPairs.Clear(); Resources.assets.Clear();
+			Input.Reset();
+			Time.timeScale = 1; AudioListener.volume = 1; Application.quitRequested = false;
+			Screen.width = 1024; Screen.height = 768; Screen.fullScreen = false; Screen.showCursor = true; Screen.lockCursor = false;
 		}
 		// Host: every live object of the scene, in the order they were made.
 		public static IEnumerable<GameObject> SceneObjects { get { return objects.Where(o => !o.isPrefab && !o.destroyed); } }

@@ -35,7 +35,7 @@ public class SettingsInit : MonoBehaviour {
 					else if(elementName == "FullScreen"){
 						Screen.fullScreen = bool.Parse(Reader.Value);
 					}
-					else if(elementName == "Volume"){
+					else if(elementName == "OverallVolume"){
 						AudioListener.volume = float.Parse(Reader.Value);
 					}
 					else if(elementName != "ToxoSettings"){

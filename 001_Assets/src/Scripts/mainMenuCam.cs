@@ -34,7 +34,7 @@ public class mainMenuCam : MonoBehaviour {
 	//This level will load after the start delay
 	public string StartScene = "Intro";
 	//For checking if there's a previous LevelSave, to erase
-	public string CPFileName = "LevelSave.xml";
+	public string CPFileName = "LevelSave.txo";
 	public GameObject WhiteCard;
 	
 	public AudioClip StartingSound;

@@ -6,7 +6,7 @@ using System.IO;
 public class LoadGameBtn : MonoBehaviour {
 	
 	public float LoadDelay = 1.5f;
-	public string CPFileName = "LevelSave.xml";
+	public string CPFileName = "LevelSave.txo";
 	public TextMesh LoadFailDisplay;
 	public TextMesh LoadSuccess;
 	public TextMesh TimeDisplay;
