@@ -20,10 +20,12 @@ public class Game
 
 	public bool Quit { get { return Application.quitRequested; } }
 
-	// Every object of the loaded scene, inactive ones too, by name or "Parent/Child" path.
+	// Every object of the loaded scene, inactive ones too, by name or "Parent/Child" path; "name#2" is the second of that name.
 	public static GameObject Find(string name)
 	{
-		GameObject found = PlayerLoop.SceneObjects.FirstOrDefault(o => o.name == name) ?? PlayerLoop.SceneObjects.FirstOrDefault(o => Path(o).EndsWith("/" + name));
+		string[] parts = name.Split('#');
+		int nth = parts.Length > 1 ? int.Parse(parts[1]) : 1;
+		GameObject found = PlayerLoop.SceneObjects.Where(o => o.name == parts[0] || (Path(o) + "/").EndsWith("/" + parts[0] + "/") || Path(o) == parts[0]).Skip(nth - 1).FirstOrDefault();
 		if (!found) throw new ArgumentException("no object named " + name);
 		return found;
 	}

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class GullKillerAchievment : MonoBehaviour {
+public class GullKillerAchievement : MonoBehaviour {
 	
 	public GameObject GullKiller;
 	

@@ -12,7 +12,7 @@ public class SettingsReader : MonoBehaviour {
 	private bool InvertMouse;
 	private MouseLook MLScript;
 	private MouseLook plrMLScript;
-	private string OptionsFileName = "PlyrSettings.xml";
+	private string OptionsFileName = "PlyrSettings.txo";
 	private float Sens = 1f;
 	
 	// Use this for initialization
@@ -23,8 +23,8 @@ public class SettingsReader : MonoBehaviour {
 			ReadSettingsFile();
 		}
 		else if(PlayerPrefs.GetInt("Level") > 0){
-			MusicVol = PlayerPrefs.GetFloat("OverallVol");
-			OverallVolume = PlayerPrefs.GetFloat("MusicVol");
+			MusicVol = PlayerPrefs.GetFloat("MusicVol");
+			OverallVolume = PlayerPrefs.GetFloat("OverallVol");
 			InvertMouse = bool.Parse(PlayerPrefs.GetString("Inverted"));
 			Sens = PlayerPrefs.GetFloat("Sensitivity");
 		}
