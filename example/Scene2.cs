@@ -129,6 +129,7 @@ public static partial class Scenes
 		Box("Void", null, 0, -50, 0, "Void").transform.localScale = new Vector3(500, 1, 500);
 		With<LevelTransition>(Box("LevelExit", null, 0, 1, 40), l => l.SceneNumber = 3);
 		With<LoadLevel>(Box("Water", null, 40, -1, 0), l => l.levelID = 3);
+		Scene2World(player, camera, hud, bows);
 		GameObject init = Obj("LevelInit");
 		init.AddComponent<LevelInit>();
 		init.AddComponent<SettingsReader>();

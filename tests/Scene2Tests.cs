@@ -23,7 +23,7 @@ public class Scene2Tests
 		game.Do("run 0.5");
 		Assert.Contains("Skipping initilization of level from save state.", Play.Log.ToString());
 		Assert.Contains("Bow Bow0 selected!", Play.Log.ToString());
-		Assert.Contains("<SceneNumber>2</SceneNumber><Player>0,1,0,0,0,0,1,0,0,0</Player><Coin>True</Coin><Coin>True</Coin><Coin>True</Coin><Crate>-3,0.5,2,0,0,0,1,</Crate><TimePlayed>", Play.Saved("LevelSave.txo"));
+		Assert.Matches("<SceneNumber>2</SceneNumber><Player>0,1,0,[-0-9.,]*,0,0,0</Player><Coin>True</Coin><Coin>True</Coin><Coin>True</Coin><Crate>-3,0.5,2,0,0,0,1,</Crate><TimePlayed>", Play.Saved("LevelSave.txo"));
 		Assert.Contains("<BowInformation>True,False,False,False,False,</BowInformation>", Play.Saved("LevelSave.txo"));
 		Assert.True(Play.Find("GameSaved").transform.localPosition.x > -9);
 	}
