@@ -6,22 +6,29 @@ public static partial class Scenes
 {
 	static void Scene2()
 	{
-		GameObject music = Obj("LevelMusic", tag: "Music");
-		Sound(music, "LevelTheme", 180);
-
 		// What the save holds: the player, the coins and the movable objects.
 		GameObject level = Obj("ToSave");
-		GameObject player = Box("Player", level, 0, 1, 0, "Player");
-		player.transform.localScale = new Vector3(1, 2, 1);
-		GameObject camera = Obj("Main Camera", player, 0, 0.4f, 0, "MainCamera");
-		camera.AddComponent<Camera>();
-		camera.AddComponent<MouseLook>();
+		var (player, camera, hud, bows) = PlayerRig(level);
 		GameObject coinSound = Obj("CoinSound");
 		Sound(coinSound, "CoinPickup", 0.5f);
 		foreach (float x in new[] { 3f, 5f, 7f })
 			With<CoinPickupScript>(Box("Coin", level, x, 1, 0), c => c.CoinSound = coinSound);
 		Box("Crate", level, -3, 0.5f, 2).AddComponent<Rigidbody>().mass = 10;
+		Scene2Level(level, player, hud, hud.transform.parent.gameObject);
+		Scene2World(player, camera, hud, bows);
+		LevelStart();
+	}
 
+	// The player with its camera, the HUD with its own camera, the bow switcher and the bows.
+	static (GameObject player, GameObject camera, GameObject hud, GameObject bows) PlayerRig(GameObject level)
+	{
+		GameObject music = Obj("LevelMusic", tag: "Music");
+		Sound(music, "LevelTheme", 180);
+		GameObject player = Box("Player", level, 0, 1, 0, "Player");
+		player.transform.localScale = new Vector3(1, 2, 1);
+		GameObject camera = Obj("Main Camera", player, 0, 0.4f, 0, "MainCamera");
+		camera.AddComponent<Camera>();
+		camera.AddComponent<MouseLook>();
 		player.AddComponent<PlayerLevelSaver>();
 		player.AddComponent<PlayerLookStatue>();
 		player.AddComponent<PlayerSaveObject>();
@@ -87,7 +94,20 @@ public static partial class Scenes
 			Card("Bow" + i + "Mesh", bow[i]);
 		}
 		With<BowStorage>(bows, b => b.Bows = bow);
+		return (player, camera, hud, bows);
+	}
 
+	// What every level ends with: restoring the save, the settings, and the cheat keys.
+	static void LevelStart()
+	{
+		GameObject init = Obj("LevelInit");
+		init.AddComponent<LevelInit>();
+		init.AddComponent<SettingsReader>();
+		init.AddComponent<LevelAdvance>();
+	}
+
+	static void Scene2Level(GameObject level, GameObject player, GameObject hud, GameObject guiCam)
+	{
 		// Achievements: shown when gained.
 		GameObject achievements = Obj("AchievementSystem", guiCam, 0, 4, 10);
 		achievements.AddComponent<AchievementsMain>();
@@ -129,10 +149,5 @@ public static partial class Scenes
 		Box("Void", null, 0, -50, 0, "Void").transform.localScale = new Vector3(500, 1, 500);
 		With<LevelTransition>(Box("LevelExit", null, 0, 1, 40), l => l.SceneNumber = 3);
 		With<LoadLevel>(Box("Water", null, 40, -1, 0), l => l.levelID = 3);
-		Scene2World(player, camera, hud, bows);
-		GameObject init = Obj("LevelInit");
-		init.AddComponent<LevelInit>();
-		init.AddComponent<SettingsReader>();
-		init.AddComponent<LevelAdvance>();
 	}
 }

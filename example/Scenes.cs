@@ -14,6 +14,7 @@ public static partial class Scenes
 			case 0: MainMenu(); break;
 			case 1: Intro(); break;
 			case 2: Scene2(); break;
+			case 3: Minotaur(); break;
 			case 4: Credits(); break;
 			default: Debug.Log("Scene '" + Names[level] + "' is not built yet."); break;
 		}
