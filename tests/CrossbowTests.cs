@@ -4,7 +4,6 @@ using Xunit;
 
 public class CrossbowTests
 {
-	static int Count(string name) { return PlayerLoop.SceneObjects.Count(o => o.name == name); }
 	static Game Level()
 	{
 		Game game = Play.Start();
@@ -19,20 +18,20 @@ public class CrossbowTests
 	{
 		Game game = Level();
 		game.Do("run 0.5", "press Fire1", "press Fire2");
-		Assert.Equal(1, Count("LiftArrow(Clone)"));
-		Assert.Equal(1, Count("ArrowStartEffect(Clone)"));
-		Assert.Equal(0, Count("FreezeArrow(Clone)"));
+		Assert.Equal(1, Play.Count("LiftArrow(Clone)"));
+		Assert.Equal(1, Play.Count("ArrowStartEffect(Clone)"));
+		Assert.Equal(0, Play.Count("FreezeArrow(Clone)"));
 		Assert.True(Vector3.Dot(Play.Find("LiftArrow(Clone)").transform.forward, Play.Find("CrossbowRig").transform.forward) > 0.99f);
 		game.Do("run 0.5", "press Fire2");
-		Assert.Equal(1, Count("FreezeArrow(Clone)"));
+		Assert.Equal(1, Play.Count("FreezeArrow(Clone)"));
 
 		game.Do("run 0.5", "press escape", "press Fire1", "press escape");
-		Assert.Equal(1, Count("LiftArrow(Clone)"));
+		Assert.Equal(1, Play.Count("LiftArrow(Clone)"));
 		game.Do("set CrossbowRig Launcher.TabUnLock true", "press Tab", "press Fire1");
 		Assert.Equal("LeftGreen", Look("LeftReticle").mainTexture.name);
-		Assert.Equal(1, Count("SquashArrow(Clone)"));
+		Assert.Equal(1, Play.Count("SquashArrow(Clone)"));
 		game.Do("run 0.5", "set CrossbowRig Launcher.finalArrow true", "press Fire2");
-		Assert.Equal(1, Count("ControlArrow(Clone)"));
+		Assert.Equal(1, Play.Count("ControlArrow(Clone)"));
 	}
 
 	[Fact]
@@ -43,11 +42,11 @@ public class CrossbowTests
 		GameObject arrow = Play.Find("LiftArrow(Clone)");
 		Assert.True(Vector3.Distance(arrow.transform.position, Play.Find("Box").transform.position) < 1.2f);
 		game.Do("run 4.8");
-		Assert.Equal(0, Count("LiftArrow(Clone)"));
-		Assert.Equal(1, Count("ArrowPuff(Clone)"));
+		Assert.Equal(0, Play.Count("LiftArrow(Clone)"));
+		Assert.Equal(1, Play.Count("ArrowPuff(Clone)"));
 
 		game.Do("press Fire1", "enter ArrowTrap LiftArrow(Clone)");
-		Assert.Equal(0, Count("LiftArrow(Clone)"));
+		Assert.Equal(0, Play.Count("LiftArrow(Clone)"));
 	}
 
 	[Fact]
@@ -58,11 +57,11 @@ public class CrossbowTests
 		GameObject box = Play.Find("Box"), arrow = Play.Find("LiftArrow(Clone)");
 		Assert.True(box.rigidbody.velocity.y > 0 && !box.rigidbody.isKinematic);
 		Assert.True(Play.Find("BoxHitSound").audio.isPlaying && Play.Find("LiftEffectSound").audio.isPlaying);
-		Assert.Equal(1, Count("LiftArrowHitEffect(Clone)"));
+		Assert.Equal(1, Play.Count("LiftArrowHitEffect(Clone)"));
 		Assert.True(arrow.transform.parent == box.transform && !arrow.rigidbody && !arrow.collider);
 
 		game.Do("run 0.5", "press Fire1", "hit LiftArrow(Clone)#2 Ground 50");
-		Assert.Equal(1, Count("ArrowHitWall(Clone)"));
+		Assert.Equal(1, Play.Count("ArrowHitWall(Clone)"));
 		Assert.Null(Play.Find("LiftArrow(Clone)#2").transform.parent);
 	}
 
@@ -83,13 +82,13 @@ public class CrossbowTests
 		Vector3 rest = Play.Find("Main Camera").transform.localPosition;
 		game.Do("hit Plank Ground 5");
 		Assert.NotEqual(rest, Play.Find("Main Camera").transform.localPosition);
-		Assert.Equal(1, Count("GroundHitEffect(Clone)"));
+		Assert.Equal(1, Play.Count("GroundHitEffect(Clone)"));
 		Assert.True(Play.Find("GroundHitSound").audio.isPlaying);
 		game.Do("run 1");
 		Assert.Equal(rest, Play.Find("Main Camera").transform.localPosition);
 
 		game.Do("press Fire2", "hit FreezeArrow(Clone) Ground 50");
-		Assert.Equal(1, Count("ArrowHitWall(Clone)"));
+		Assert.Equal(1, Play.Count("ArrowHitWall(Clone)"));
 	}
 
 	[Fact]
@@ -108,7 +107,7 @@ public class CrossbowTests
 		game.Do("exit Platform PlatformVolume");
 		Assert.Null(platform.transform.parent);
 		game.Do("move Platform 3 1 3", "hit Platform Ground 6");
-		Assert.Equal(1, Count("GroundHitEffect(Clone)"));
+		Assert.Equal(1, Play.Count("GroundHitEffect(Clone)"));
 		Assert.NotEqual(new Vector3(0, 0.4f, 0), Play.Find("Main Camera").transform.localPosition);
 	}
 
@@ -171,9 +170,9 @@ public class CrossbowTests
 		Assert.InRange(Play.Find("BridgeSound1").audio.pitch, 0.8f, 1.2f);
 		Assert.True(Play.Find("BridgeSound1").audio.isPlaying && !Play.Find("BridgeSound2").audio.isPlaying);
 		game.Do("hit RampBridge Crate 5", "hit RampBridge Crate 5");
-		Assert.Equal(1, Count("RampSound2(Clone)"));
+		Assert.Equal(1, Play.Count("RampSound2(Clone)"));
 		game.Do("run 2", "hit RampBridge Crate 5");
-		Assert.Equal(1, Count("RampSound2(Clone)"));
+		Assert.Equal(1, Play.Count("RampSound2(Clone)"));
 		game.Do("hit DropTarget Arrow 5");
 		Assert.False(Play.Find("HangingBox").rigidbody.isKinematic);
 	}

@@ -5,7 +5,6 @@ using Xunit;
 
 public class MinotaurTests
 {
-	static int Count(string name) { return PlayerLoop.SceneObjects.Count(o => o.name == name); }
 	static Game Arena()
 	{
 		Game game = Play.Start();
@@ -63,7 +62,7 @@ public class MinotaurTests
 		NewBox();
 		NewBox();
 		game.Do("hit MinoBox(Clone) Arrow 20", "hit MinoBox(Clone) MinoBox(Clone)#2 20", "hit MinoBox(Clone) Player 3");
-		Assert.Equal(0, Count("BrokenBox(Clone)"));
+		Assert.Equal(0, Play.Count("BrokenBox(Clone)"));
 		game.Do("hit MinoBox(Clone) Player 10");
 		Assert.Contains("Breaking with magnitude : 10", Play.Log.ToString());
 		GameObject box = Play.Find("MinoBox(Clone)"), broken = Play.Find("BrokenBox(Clone)");
@@ -85,7 +84,7 @@ public class MinotaurTests
 		game.Do("enter MinoBox(Clone)#1 DeathTrigger");
 		NewBox();
 		game.Do("enter MinoBox(Clone) DeathTrigger");
-		Assert.Equal(1, Count("BrokenBox(Clone)"));
+		Assert.Equal(1, Play.Count("BrokenBox(Clone)"));
 	}
 
 	[Fact]

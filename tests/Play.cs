@@ -19,6 +19,7 @@ public static class Play
 	}
 
 	public static GameObject Find(string name) { return Game.Find(name); }
+	public static int Count(string name) { return System.Linq.Enumerable.Count(PlayerLoop.SceneObjects, o => o.name == name); }
 	public static string Saved(string file) { return File.ReadAllText(Path.Combine(Application.dataPath, file)); }
 	public static void Write(string file, string text) { File.WriteAllText(Path.Combine(Application.dataPath, file), text); }
 }
