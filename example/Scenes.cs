@@ -105,9 +105,10 @@ public static partial class Scenes
 		// The main section, in front of the camera.
 		GameObject menu = Obj("MainSection", null, 0, 0, 0);
 		GameObject yesNo = Obj("YesNo", menu, 0, 1, -1);
-		Box("Yes", yesNo, -1, 0, 0);
-		Box("No", yesNo, 1, 0, 0);
-		With<MainMenuBtn>(Hover(Box("StartButton", menu, 0, 1, 0)), b => { b.StartButton = true; b.MainMenuObj = camera; b.YesNoObj = yesNo; b.State = Quaternion.Euler(20, 0, 0); });
+		GameObject start = Hover(Box("StartButton", menu, 0, 1, 0));
+		With<MainMenuBtn>(start, b => { b.StartButton = true; b.MainMenuObj = camera; b.YesNoObj = yesNo; b.State = Quaternion.Euler(20, 0, 0); });
+		With<YesNoBtn>(Box("Yes", yesNo, -1, 0, 0), y => { y.YesButton = true; y.StartButtonObj = start; });
+		With<YesNoBtn>(Box("No", yesNo, 1, 0, 0), y => y.StartButtonObj = start);
 		GameObject continueButton = Hover(Box("ContinueButton", menu, 0, 0, 0));
 		TextMesh time = Text("SavedTime", "", continueButton, 1, 0, 0), coins = Text("SavedCoins", "", continueButton, 2, 0, 0);
 		Card("ClockIcon", time.gameObject);

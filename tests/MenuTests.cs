@@ -68,14 +68,22 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void NewGameWithASaveSlidesInTheYesNoButtons()
+	public void NewGameWithASaveAsksYesToDeleteItOrNoToKeepIt()
 	{
 		Game game = Play.Start();
 		Play.Write("LevelSave.txo", Save);
 		Assert.False(Play.Find("Yes").renderer.enabled);
 		game.Do("click StartButton", "run 3");
 		Assert.True(Play.Find("Yes").renderer.enabled);
+		game.Do("click No", "run 3");
+		Assert.False(Play.Find("Yes").renderer.enabled);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.True(File.Exists(Path.Combine(Application.dataPath, "LevelSave.txo")));
+
+		game.Do("click StartButton", "run 1", "click Yes", "run 2.1");
+		Assert.Contains("Previous save deleted.", Play.Log.ToString());
+		Assert.Equal("Intro", Application.loadedLevelName);
+		Assert.False(File.Exists(Path.Combine(Application.dataPath, "LevelSave.txo")));
 	}
 
 	[Fact]
