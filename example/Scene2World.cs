@@ -58,6 +58,8 @@ public static partial class Scenes
 		}
 		With<LiftArrow>(arrows[0], l => { l.LiftArrowHitEffect = liftHit; l.LiftArrowSound = liftSound; l.LiftEffectSound = liftEffectSound; l.BoxHitSound = boxHitSound; l.LiftArrowHitWall = wallHit; });
 		With<FreezeArrow>(arrows[1], f => { f.FreezeArrowSound = freezeArrowSound; f.FreezeArrowHitWall = wallHit; f.FreezeArrowHitEffect = freezeHit; });
+		With<SquashStretchArrow>(arrows[2], a => a.ArrowTag = "Squashed");
+		With<SquashStretchArrow>(arrows[3], a => a.ArrowTag = "Stretched");
 		arrows[4].AddComponent<ControlArrow>();
 
 		// The crossbow: its rig follows the camera; the bows sway and fire from the projectile origin.

@@ -126,19 +126,26 @@ public class CrossbowTests
 	}
 
 	[Fact]
-	public void NoFreezeGrowsToItsTagAndIgnoreArrowKeepsArrowsOffThePlayer()
+	public void SquashAndStretchArrowsReshapeJellyAndIgnoreArrowKeepsArrowsOffThePlayer()
 	{
 		Game game = Level();
-		game.Do("set Jelly tag Squashed", "run 1");
-		Material jelly = Look("Jelly");
-		Assert.Equal("Squash", jelly.shader.name);
-		Assert.Equal(new Color(1, 0.5f, 0), jelly.GetColor("_FrozenColor"));
-		Assert.True(Vector3.Distance(new Vector3(2, 0.25f, 2), Play.Find("Jelly").transform.localScale) < 0.05f);
-		game.Do("set Jelly tag Stretched", "run 1");
-		Assert.Equal("Stretch", jelly.shader.name);
-		Assert.True(Vector3.Distance(new Vector3(0.5f, 3, 0.5f), Play.Find("Jelly").transform.localScale) < 0.05f);
+		game.Do("set CrossbowRig Launcher.TabUnLock true", "press Tab", "aim Jelly", "run 0.3", "press Fire1");
+		Assert.True(Play.Find("SquashArrow(Clone)").rigidbody.velocity.magnitude > 10);
+		game.Do("hit SquashArrow(Clone) Jelly 50", "run 1");
+		GameObject jelly = Play.Find("Jelly");
+		Assert.Equal("Squashed", jelly.tag);
+		Assert.Equal("Squash", Look("Jelly").shader.name);
+		Assert.Equal(new Color(1, 0.5f, 0), Look("Jelly").GetColor("_FrozenColor"));
+		Assert.True(Vector3.Distance(new Vector3(2, 0.25f, 2), jelly.transform.localScale) < 0.05f);
+		game.Do("press Fire2", "hit StretchArrow(Clone) Jelly 50", "run 1");
+		Assert.Equal("Normal", jelly.tag);
+		Assert.True(Vector3.Distance(Vector3.one, jelly.transform.localScale) < 0.05f);
+		game.Do("press Fire2", "hit StretchArrow(Clone)#2 Jelly 50", "run 1");
+		Assert.Equal("Stretched", jelly.tag);
+		Assert.Equal("Stretch", Look("Jelly").shader.name);
+		Assert.True(Vector3.Distance(new Vector3(0.5f, 3, 0.5f), jelly.transform.localScale) < 0.05f);
 
-		game.Do("press Fire1", "hit LiftArrow(Clone) Player 10");
+		game.Do("press Tab", "press Fire1", "hit LiftArrow(Clone) Player 10");
 		Assert.Contains("LiftArrow(Clone) and Player do not collide", Play.Log.ToString());
 	}
 
