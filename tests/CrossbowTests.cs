@@ -24,6 +24,8 @@ public class CrossbowTests
 		Assert.True(Vector3.Dot(Play.Find("LiftArrow(Clone)").transform.forward, Play.Find("CrossbowRig").transform.forward) > 0.99f);
 		game.Do("run 0.5", "press Fire2");
 		Assert.Equal(1, Play.Count("FreezeArrow(Clone)"));
+		game.Do("run 0.78", "press Fire2", "run 0.06", "press Fire2");
+		Assert.Equal(2, Play.Count("FreezeArrow(Clone)"));
 
 		game.Do("run 0.5", "press escape", "press Fire1", "press escape");
 		Assert.Equal(1, Play.Count("LiftArrow(Clone)"));

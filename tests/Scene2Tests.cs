@@ -165,9 +165,11 @@ public class Scene2Tests
 		Assert.Equal(new Vector3(1, 2, 3), Play.Find("Crate").transform.position);
 		Assert.False(Play.Find("Coin").GetComponent<CoinPickupScript>().GetActivity());
 		Assert.Equal("25", Text("CoinAmount"));
-		Assert.Equal(new[] { true, true, false, false, false }, Hud.GetUnlockedBows()[0..5]);
+		Assert.Equal(new[] { true, true, false, false, false }, Hud.GetUnlockedBows());
 		Assert.Equal(4, Hud.GetGullsKilled());
 		Assert.Equal("01:02:05", Text("TimeText"));
+		game.Do("run 0.1", "load scene2", "run 0.1", "load scene2", "run 0.1");
+		Assert.Contains("<BowInformation>True,True,False,False,False,</BowInformation>", Play.Saved("LevelSave.txo"));
 	}
 
 	[Fact]

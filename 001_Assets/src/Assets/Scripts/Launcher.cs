@@ -103,7 +103,7 @@ public class Launcher : MonoBehaviour {
 			Timer+=Time.deltaTime;
 			if (Timer>=arrowDelay){
 				Ready=true;
-		Timer=0;}
+		Timer=0; Delay=false;}
 		}
 	}
 }

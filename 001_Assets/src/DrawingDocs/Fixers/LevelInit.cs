@@ -132,7 +132,7 @@ public class LevelInit : MonoBehaviour {
 								if(debug)
 								Debug.Log("Setting bow lock values:");
 								int c = 0;
-								bows = new bool[data.Length];
+								bows = new bool[data.Length - 1];
 								for(; c<5; c++){
 									if(debug)
 									Debug.Log("\t - Is bow #"+c+" unlocked? "+data[c].ToString());
