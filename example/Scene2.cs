@@ -28,7 +28,7 @@ public static partial class Scenes
 		player.transform.localScale = new Vector3(1, 2, 1);
 		GameObject camera = Obj("Main Camera", player, 0, 0.4f, 0, "MainCamera");
 		camera.AddComponent<Camera>();
-		camera.AddComponent<MouseLook>();
+		With<MouseLook>(camera, m => m.axes = MouseLook.RotationAxes.MouseY);
 		player.AddComponent<PlayerLevelSaver>();
 		player.AddComponent<PlayerLookStatue>();
 		player.AddComponent<PlayerSaveObject>();
@@ -37,7 +37,7 @@ public static partial class Scenes
 		With<Damage>(player, d => d.DeathSound = deathSound);
 		player.AddComponent<FPSInputController>();
 		player.AddComponent<CharacterMotor>();
-		player.AddComponent<MouseLook>();
+		With<MouseLook>(player, m => m.axes = MouseLook.RotationAxes.MouseX);
 		Box("Ground", null, 0, -0.5f, 0).transform.localScale = new Vector3(100, 1, 100);
 
 		// The HUD, seen by its own camera far above the level.
@@ -121,11 +121,12 @@ public static partial class Scenes
 		statue.transform.localScale = new Vector3(6, 4, 6);
 		Sound(statue);
 		With<StatueInteraction>(statue, s => { s.lookVolume = Box("StatueLook", null, 0, 1, 10, "Statue"); s.UpgradeNumber = 1; s.UpgradeCost = 3; s.StatueName = "God Statue";
+			s.StatueText = "Bring me coins, traveller, and this bow is yours.";
 			s.PreBuyClip = Clip("StatueGreeting", 2); s.BuyClip = Clip("StatueThanks", 2); s.PostBuyClip = Clip("StatueBought", 2); s.NotEnoughClip = Clip("StatuePoor", 2); });
 
-		GameObject message = Box("MessageVolume", null, 0, 1, -5);
-		Sound(message, "Voice", 3);
-		With<MessageVolume>(message, m => { m.VoiceName = "Guide"; m.Message = "The statues of this island trade bows for coins, so gather every coin you find."; m.Voice = message.audio; m.Visible = false; });
+		GameObject voice = Obj("GuideVoice", null, 0, 1, -5);
+		Sound(voice, "Voice", 3);
+		With<MessageVolume>(Box("MessageVolume", null, 0, 1, -5), m => { m.VoiceName = "Guide"; m.Message = "The statues of this island trade bows for coins, so gather every coin you find."; m.Voice = voice.audio; m.Visible = false; });
 		With<CheckPointVolume>(Box("CheckPoint", null, 10, 1, 0), c => c.Visible = false);
 		With<LevelSaver>(Box("OldSaveVolume", null, -10, 1, 0), l => l.Level = level);
 		GameObject storage = Obj("TempStorage");

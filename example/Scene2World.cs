@@ -81,7 +81,7 @@ public static partial class Scenes
 		With<Footsteps>(player, f => { f.PlayerMask = ~0; f.WoodWalk = new[] { Clip("WoodStep1", 0.3f), Clip("WoodStep2", 0.3f) }; f.ConcreateWalk = new[] { Clip("ConcreteStep1", 0.3f), Clip("ConcreteStep2", 0.3f) };
 			f.WoodLand = new[] { Clip("WoodLand", 0.3f) }; f.ConcreateLand = new[] { Clip("ConcreteLand", 0.3f) }; f.PitchRandomness = 0.1f; });
 		With<Sprint>(player, s => { s.motor = player.GetComponent<CharacterMotor>(); s.sprintSpeed = 20; });
-		Box("Boardwalk", null, 20, 0, 0).layer = 9;
+		Box("Boardwalk", null, 20, 0, 0).layer = 20;
 		With<SnapPlayerLook>(Obj("PlayerSnap"), s => s.Player = player.transform);
 
 		// What the arrows act on.

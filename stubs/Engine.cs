@@ -29,14 +29,10 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Destroy(obj, 0); }
 		public static void Destroy(Object obj, float t) { if (obj) PlayerLoop.destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
 
-		public static Object Instantiate(Object original) { return PlayerLoop.Clone(original); }
+		public static Object Instantiate(Object original) { return PlayerLoop.Clone(original, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object o = Instantiate(original);
-			Transform t = o is Component ? ((Component)o).transform : ((GameObject)o).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return o;
+			return PlayerLoop.Clone(original, t => { t.position = position; t.rotation = rotation; });
 		}
 	}
 
@@ -429,8 +425,9 @@ namespace UnityEngine
 
 		static void Report(Exception ex) { Console.Error.WriteLine(ex.GetType().Name + ": " + ex.Message + "\n" + ex.StackTrace); }
 
-		// A copy of an object with its children and components, fields pointing inside it pointed at the copy.
-		internal static Object Clone(Object original)
+		// A copy of an object with its children and components, fields pointing inside it pointed at the copy,
+		// put in place before it wakes.
+		internal static Object Clone(Object original, Action<Transform> place)
 		{
 			GameObject root = original is Component ? ((Component)original).gameObject : (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -449,6 +446,7 @@ namespace UnityEngine
 						f.SetValue(to, Remap(f.GetValue(from), map));
 				to.OnCloned();
 			}
+			if (place != null) place(clone.transform);
 			building = wasBuilding;
 			if (!building) AwakePending();
 			return map[original];

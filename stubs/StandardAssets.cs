@@ -2,15 +2,18 @@
 // controller, mouse look and two image effects), written from the game's calls: only the called members.
 using UnityEngine;
 
-// Mouse look: turns its transform by the "Mouse X" / "Mouse Y" axes times the sensitivities.
+// Mouse look: turns its transform by the "Mouse X" / "Mouse Y" axes times the sensitivities, on the axes chosen.
 public class MouseLook : MonoBehaviour
 {
+	public enum RotationAxes { MouseXAndY, MouseX, MouseY }
+	public RotationAxes axes = RotationAxes.MouseXAndY;
 	public float sensitivityX = 1f;
 	public float sensitivityY = 1f;
 
 	void Update()
 	{
-		float x = Input.GetAxis("Mouse X") * sensitivityX, y = Input.GetAxis("Mouse Y") * sensitivityY;
+		float x = axes == RotationAxes.MouseY ? 0 : Input.GetAxis("Mouse X") * sensitivityX;
+		float y = axes == RotationAxes.MouseX ? 0 : Input.GetAxis("Mouse Y") * sensitivityY;
 		if (x != 0 || y != 0) transform.localRotation = Quaternion.AngleAxis(x, Vector3.up) * transform.localRotation * Quaternion.AngleAxis(-y, Vector3.right);
 	}
 }

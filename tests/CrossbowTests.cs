@@ -40,8 +40,10 @@ public class CrossbowTests
 	public void ArrowsFlyStopAtWhatTheyWouldPassAndAreRemoved()
 	{
 		Game game = Level();
-		game.Do("aim Box", "run 0.3", "press Fire1", "run 0.3");
+		game.Do("move Crate 7 0.5 -7", "move Player 15 1 -15", "aim Box", "run 0.3", "press Fire1", "run 0.1");
 		GameObject arrow = Play.Find("LiftArrow(Clone)");
+		Assert.True(Vector3.Distance(Play.Find("ProjectileOrigin").transform.position + arrow.rigidbody.velocity * 0.1f, arrow.transform.position) < 1.5f);
+		game.Do("run 0.5");
 		Assert.True(Vector3.Distance(arrow.transform.position, Play.Find("Box").transform.position) < 1.2f);
 		game.Do("run 4.8");
 		Assert.Equal(0, Play.Count("LiftArrow(Clone)"));

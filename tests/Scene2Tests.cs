@@ -38,6 +38,11 @@ public class Scene2Tests
 		Assert.Equal(0.8f, AudioListener.volume, 3);
 		Assert.Equal(-2, Play.Find("Main Camera").GetComponent<MouseLook>().sensitivityY);
 		Assert.Equal(2, Play.Find("Player").GetComponent<MouseLook>().sensitivityX);
+		Transform player = Play.Find("Player").transform, camera = Play.Find("Main Camera").transform;
+		Quaternion facing = player.rotation;
+		game.Do("axis Mouse X 1", "axis Mouse Y 1", "run 0.1");
+		Assert.True(Quaternion.Dot(facing, player.rotation) < 0.999f && Mathf.Abs(player.forward.y) < 0.001f);
+		Assert.True(Mathf.Abs(camera.localRotation.y) < 0.001f && camera.forward.y < -0.05f);
 	}
 
 	[Fact]
