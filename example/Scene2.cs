@@ -80,7 +80,7 @@ public static partial class Scenes
 			GameObject locks = Obj("LockGroup" + i, button);
 			Card("Lock" + i, locks);
 			int number = i;
-			With<CrossBowButton>(button, b => { b.BowDisplay = Card("BowDisplay" + number, button); b.BowNumber = number; b.LockGroup = locks; });
+			With<CrossBowButton>(button, b => { b.BowDisplay = Card("BowDisplay" + number, locks); b.BowNumber = number; b.LockGroup = locks; });
 		}
 		With<CrossbowSwitcher>(switcher, s => { s.BowButtons = buttons; s.SelectionCard = Card("SelectionCard", switcher, -4, -1, 0).transform; });
 

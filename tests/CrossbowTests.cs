@@ -277,5 +277,16 @@ public class CrossbowTests
 		game.Do("run 1");
 		Assert.NotEqual(start, mover.position);
 		Assert.Equal(radius, Vector3.Distance(mover.position, Play.Find("OrbitCentre").transform.position), 1);
+
+		// Orbiting its parent, with no centre point: pulled back towards the parent when it drifts out.
+		RandomRadialRotation rider = new GameObject("Rider").AddComponent<RandomRadialRotation>();
+		rider.transform.parent = mover;
+		rider.transform.localPosition = new Vector3(0, 0, 2);
+		rider.orbitParent = rider.alwaysUp = true;
+		rider.catchSpeed = 5;
+		game.Do("run 0.02");
+		rider.transform.position = mover.position + new Vector3(4, 0, 0);
+		game.Do("run 0.1");
+		Assert.InRange(Vector3.Distance(rider.transform.position, mover.position), 2, 3.9f);
 	}
 }

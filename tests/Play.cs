@@ -10,6 +10,7 @@ public static class Play
 	{
 		Log = new StringWriter();
 		System.Console.SetOut(Log);
+		System.Console.SetError(Log);
 		return new Game(web, dataPath ?? Directory.CreateTempSubdirectory("game").FullName);
 	}
 

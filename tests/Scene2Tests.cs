@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -32,6 +33,10 @@ public class Scene2Tests
 	public void SavedSettingsReachTheMusicListenerAndMouseLook()
 	{
 		Game game = Play.Start();
+		File.Delete(Path.Combine(Application.dataPath, "PlyrSettings.txo"));
+		game.Do("load scene2");
+		Assert.Equal(1, Play.Find("LevelMusic").audio.volume);
+		Assert.Equal(1, AudioListener.volume);
 		Play.Write("PlyrSettings.txo", "<ToxoSettings><Inverted>True</Inverted><Sensitivity>2</Sensitivity><OverallVolume>0.8</OverallVolume><MusicVolume>0.5</MusicVolume></ToxoSettings>");
 		game.Do("load scene2");
 		Assert.Equal(0.5f, Play.Find("LevelMusic").audio.volume, 3);
@@ -49,7 +54,12 @@ public class Scene2Tests
 	public void OnTheWebTheSettingsComeFromThePrefs()
 	{
 		Game game = Play.Start(true);
-		game.Do("click ApplyButton");
+		game.Do("load scene2", "run 0.1", "load MainMenu", "run 0.1");
+		Assert.Equal(1, AudioListener.volume, 2);
+		game.Do("load scene2");
+		Assert.DoesNotContain("Exception", Play.Log.ToString());
+		Assert.Equal(1, Play.Find("Player").GetComponent<MouseLook>().sensitivityX);
+		game.Do("load MainMenu", "click ApplyButton");
 		PlayerPrefs.SetInt("Level", 2);
 		PlayerPrefs.SetFloat("MusicVol", 0.3f);
 		PlayerPrefs.SetFloat("OverallVol", 0.6f);
@@ -108,6 +118,7 @@ public class Scene2Tests
 		Assert.Equal("Here you go!\n", Text("DialogueText"));
 		Assert.Equal("0", Text("CoinAmount"));
 		Assert.False(Play.Find("Lock1").renderer.enabled);
+		Assert.True(Play.Find("BowDisplay1").renderer.enabled);
 		game.Do("exit Statue Player", "stay Statue Player");
 		Assert.Equal("You've already bought this...\n", Text("DialogueText"));
 	}
@@ -178,6 +189,30 @@ public class Scene2Tests
 	}
 
 	[Fact]
+	public void UnderACommaDecimalLocaleTheSavesReadBackTheSameNumbers()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			Game game = Level(true);
+			game.Do("move Player 1.5 1 2.5", "enter Player OldSaveVolume");
+			Assert.Contains("<Player>1.5,1,2.5,", Play.Saved("LevelSave.txo"));
+
+			game = Level();
+			game.Do("run 5", "enter Player Coin", "run 5", "move Player 1.5 1 2.5", "enter Player CheckPoint", "run 5", "hit Player Crate 30", "run 1.1");
+			Assert.Equal(new Vector3(1.5f, 1, 2.5f), Play.Find("Player").transform.position);
+			Assert.Contains("<Player>1.5,1,2.5,", Play.Saved("LevelSave.txo"));
+			game.Do("load MainMenu");
+			Assert.Equal("0", Play.Find("SavedCoins").GetComponent<TextMesh>().text);
+			Assert.Equal("00:00:16", Play.Find("SavedTime").GetComponent<TextMesh>().text);
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
+	}
+
+	[Fact]
 	public void OnTheWebTheSaveGoesToAndComesFromThePrefs()
 	{
 		Game game = Level(true);
@@ -217,7 +252,8 @@ public class Scene2Tests
 	public void AHardHitOrTheVoidKillsThePlayerAndReloadsTheLevel()
 	{
 		Game game = Level();
-		game.Do("run 0.1", "enter Player Coin", "enter Player Coin#2", "enter Player Coin#3", "hit Player Crate 20");
+		game.Do("run 0.1", "hit Player Ground 5", "enter Player Coin", "enter Player Coin#2", "enter Player Coin#3", "hit Player Crate 20");
+		Assert.DoesNotContain("Exception", Play.Log.ToString());
 		Assert.Equal("3", Text("CoinAmount"));
 		game.Do("hit Player Crate 30");
 		Assert.Equal("1", Text("CoinAmount"));

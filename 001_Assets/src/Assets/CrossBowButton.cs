@@ -65,7 +65,7 @@ public class CrossBowButton : MonoBehaviour {
 	{
 		foreach (Transform child in LockGroup.transform)
 		{
-			if(child != BowDisplay)
+			if(child.gameObject != BowDisplay)
 			{
 				child.renderer.enabled = false;
 			}
@@ -77,7 +77,7 @@ public class CrossBowButton : MonoBehaviour {
 	{
 		foreach (Transform child in LockGroup.transform)
 		{
-			if(child != BowDisplay)
+			if(child.gameObject != BowDisplay)
 			{
 				child.renderer.enabled = true;
 			}

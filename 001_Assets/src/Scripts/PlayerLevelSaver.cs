@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Xml;
+using System.Globalization;
 
 public class PlayerLevelSaver : MonoBehaviour {
 	private GameObject Level;
@@ -81,13 +82,13 @@ public class PlayerLevelSaver : MonoBehaviour {
 					case XmlNodeType.Text:
 						Values = Reader.Value.Split(","[0]);
 						if(elementName == "Player"){
-							tempPlayerPos.x = float.Parse(Values[0]);
-							tempPlayerPos.y = float.Parse(Values[1]);
-							tempPlayerPos.z = float.Parse(Values[2]);
-							tempPlayerRot.x = float.Parse(Values[3]);
-							tempPlayerRot.y = float.Parse(Values[4]);
-							tempPlayerRot.z = float.Parse(Values[5]);
-							tempPlayerRot.w = float.Parse(Values[6]);
+							tempPlayerPos.x = float.Parse(Values[0], CultureInfo.InvariantCulture);
+							tempPlayerPos.y = float.Parse(Values[1], CultureInfo.InvariantCulture);
+							tempPlayerPos.z = float.Parse(Values[2], CultureInfo.InvariantCulture);
+							tempPlayerRot.x = float.Parse(Values[3], CultureInfo.InvariantCulture);
+							tempPlayerRot.y = float.Parse(Values[4], CultureInfo.InvariantCulture);
+							tempPlayerRot.z = float.Parse(Values[5], CultureInfo.InvariantCulture);
+							tempPlayerRot.w = float.Parse(Values[6], CultureInfo.InvariantCulture);
 						}
 						break;
 					}
@@ -115,24 +116,24 @@ public class PlayerLevelSaver : MonoBehaviour {
 					else{Writer.WriteStartElement(t.name);}
 				
 					 if(t.tag == "Player" && IncludePlayer == false){
-					 	Writer.WriteString(tempPlayerPos.x + ",");
-						Writer.WriteString(tempPlayerPos.y + ",");
-						Writer.WriteString(tempPlayerPos.z + ",");
+					 	Writer.WriteString(tempPlayerPos.x.ToString(CultureInfo.InvariantCulture) + ",");
+						Writer.WriteString(tempPlayerPos.y.ToString(CultureInfo.InvariantCulture) + ",");
+						Writer.WriteString(tempPlayerPos.z.ToString(CultureInfo.InvariantCulture) + ",");
 						
-						Writer.WriteString(tempPlayerRot.x + ",");
-						Writer.WriteString(tempPlayerRot.y + ",");
-						Writer.WriteString(tempPlayerRot.z + ",");
-						Writer.WriteString(tempPlayerRot.w + ",");
+						Writer.WriteString(tempPlayerRot.x.ToString(CultureInfo.InvariantCulture) + ",");
+						Writer.WriteString(tempPlayerRot.y.ToString(CultureInfo.InvariantCulture) + ",");
+						Writer.WriteString(tempPlayerRot.z.ToString(CultureInfo.InvariantCulture) + ",");
+						Writer.WriteString(tempPlayerRot.w.ToString(CultureInfo.InvariantCulture) + ",");
 					}
 					else{
-						Writer.WriteString(t.position.x + ",");
-						Writer.WriteString(t.position.y + ",");
-						Writer.WriteString(t.position.z + ",");
+						Writer.WriteString(t.position.x.ToString(CultureInfo.InvariantCulture) + ",");
+						Writer.WriteString(t.position.y.ToString(CultureInfo.InvariantCulture) + ",");
+						Writer.WriteString(t.position.z.ToString(CultureInfo.InvariantCulture) + ",");
 						
-						Writer.WriteString(t.rotation.x + ",");
-						Writer.WriteString(t.rotation.y + ",");
-						Writer.WriteString(t.rotation.z + ",");
-						Writer.WriteString(t.rotation.w + ",");
+						Writer.WriteString(t.rotation.x.ToString(CultureInfo.InvariantCulture) + ",");
+						Writer.WriteString(t.rotation.y.ToString(CultureInfo.InvariantCulture) + ",");
+						Writer.WriteString(t.rotation.z.ToString(CultureInfo.InvariantCulture) + ",");
+						Writer.WriteString(t.rotation.w.ToString(CultureInfo.InvariantCulture) + ",");
 					}
 			
 					if(t.tag == "Player"){
@@ -152,7 +153,7 @@ public class PlayerLevelSaver : MonoBehaviour {
 			}
 			
 			Writer.WriteStartElement("TimePlayed");
-			Writer.WriteString(HUDobj.GetClock().ToString());
+			Writer.WriteString(HUDobj.GetClock().ToString(CultureInfo.InvariantCulture));
 			Writer.WriteEndElement();
 			
 			Writer.WriteStartElement("BowInformation");

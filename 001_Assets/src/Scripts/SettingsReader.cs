@@ -7,8 +7,8 @@ using System.Xml;
 public class SettingsReader : MonoBehaviour {
 	
 	private GameObject[] Musics;
-	private float MusicVol;
-	private float OverallVolume;
+	private float MusicVol = 1f;
+	private float OverallVolume = 1f;
 	private bool InvertMouse;
 	private MouseLook MLScript;
 	private MouseLook plrMLScript;
@@ -23,10 +23,10 @@ public class SettingsReader : MonoBehaviour {
 			ReadSettingsFile();
 		}
 		else if(PlayerPrefs.GetInt("Level") > 0){
-			MusicVol = PlayerPrefs.GetFloat("MusicVol");
-			OverallVolume = PlayerPrefs.GetFloat("OverallVol");
-			InvertMouse = bool.Parse(PlayerPrefs.GetString("Inverted"));
-			Sens = PlayerPrefs.GetFloat("Sensitivity");
+			MusicVol = PlayerPrefs.GetFloat("MusicVol", 1f);
+			OverallVolume = PlayerPrefs.GetFloat("OverallVol", 1f);
+			InvertMouse = bool.Parse(PlayerPrefs.GetString("Inverted", "False"));
+			Sens = PlayerPrefs.GetFloat("Sensitivity", 1f);
 		}
 		else{
 			Debug.Log("Error reading settings. Defaults set.");

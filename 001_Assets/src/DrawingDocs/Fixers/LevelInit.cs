@@ -2,6 +2,7 @@ using UnityEngine;
 
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 public class LevelInit : MonoBehaviour {
 	
@@ -124,7 +125,7 @@ public class LevelInit : MonoBehaviour {
 							
 							//assign time (if there's time... )
 							else if(CurrNode=="TimePlayed"){
-								HUDobj.SetClock(float.Parse(data[0]));
+								HUDobj.SetClock(float.Parse(data[0], CultureInfo.InvariantCulture));
 							}
 							
 							//Bow information
@@ -145,14 +146,14 @@ public class LevelInit : MonoBehaviour {
 							
 							//Set other transform data
 							else if(!InitLevel && CurrNode != "Coin"){
-								PlayerPos.x = float.Parse(data[0]);
-	            	            PlayerPos.y = float.Parse(data[1]);
-	            	            PlayerPos.z = float.Parse(data[2]);
+								PlayerPos.x = float.Parse(data[0], CultureInfo.InvariantCulture);
+	            	            PlayerPos.y = float.Parse(data[1], CultureInfo.InvariantCulture);
+	            	            PlayerPos.z = float.Parse(data[2], CultureInfo.InvariantCulture);
 								
-								PlayerRot.x = float.Parse(data[3]);
-								PlayerRot.y = float.Parse(data[4]);
-								PlayerRot.z = float.Parse(data[5]);
-								PlayerRot.w = float.Parse(data[6]);
+								PlayerRot.x = float.Parse(data[3], CultureInfo.InvariantCulture);
+								PlayerRot.y = float.Parse(data[4], CultureInfo.InvariantCulture);
+								PlayerRot.z = float.Parse(data[5], CultureInfo.InvariantCulture);
+								PlayerRot.w = float.Parse(data[6], CultureInfo.InvariantCulture);
 							}
 							
 							

@@ -2,6 +2,7 @@ using UnityEngine;
 
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 public class LevelSaver : MonoBehaviour {
 	
@@ -36,15 +37,15 @@ public class LevelSaver : MonoBehaviour {
 			writer.WriteStartElement(child.name);		//Just to make things maintainable
 			
 			//Write Transform values
-			writer.WriteString(child.position.x.ToString()+",");
-			writer.WriteString(child.position.y.ToString()+",");
-			writer.WriteString(child.position.z.ToString()+",");
+			writer.WriteString(child.position.x.ToString(CultureInfo.InvariantCulture)+",");
+			writer.WriteString(child.position.y.ToString(CultureInfo.InvariantCulture)+",");
+			writer.WriteString(child.position.z.ToString(CultureInfo.InvariantCulture)+",");
 			
-			writer.WriteString(child.rotation.x.ToString()+",");
-			writer.WriteString(child.rotation.y.ToString()+",");
-			writer.WriteString(child.rotation.z.ToString()+",");
+			writer.WriteString(child.rotation.x.ToString(CultureInfo.InvariantCulture)+",");
+			writer.WriteString(child.rotation.y.ToString(CultureInfo.InvariantCulture)+",");
+			writer.WriteString(child.rotation.z.ToString(CultureInfo.InvariantCulture)+",");
 			
-			writer.WriteString(child.rotation.w.ToString());
+			writer.WriteString(child.rotation.w.ToString(CultureInfo.InvariantCulture));
 			
 			writer.WriteEndElement();					//Rinse & repeat
 			}

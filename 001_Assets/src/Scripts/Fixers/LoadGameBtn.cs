@@ -2,6 +2,7 @@ using UnityEngine;
 
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 public class LoadGameBtn : MonoBehaviour {
 	
@@ -92,7 +93,7 @@ public class LoadGameBtn : MonoBehaviour {
 						}
 						//Set time played
 						if(CurrNode == "TimePlayed"){
-							ConvertToTime(float.Parse(reader.Value));
+							ConvertToTime(float.Parse(reader.Value, CultureInfo.InvariantCulture));
 						}
 						
 						if(CurrNode == "Player"){	//A LOT of extra information

@@ -42,13 +42,13 @@ public class OptionsApply : MonoBehaviour
 		}
 		else if(PlayerPrefs.GetInt("Level") > 0) //If the player is a webplayer and has a saved game.
 		{
-			Vector2 res = new Vector2(PlayerPrefs.GetFloat ("ScreenX"), PlayerPrefs.GetFloat("ScreenY"));
+			Vector2 res = new Vector2(PlayerPrefs.GetFloat ("ScreenX", Screen.width), PlayerPrefs.GetFloat("ScreenY", Screen.height));
 			ResScript.SetResolution(res);
-			FSScript.SetActive(bool.Parse (PlayerPrefs.GetString ("FullScreen")));
-			MIScript.SetActive(bool.Parse (PlayerPrefs.GetString ("Inverted")));
-			MSScript.SetSens(PlayerPrefs.GetFloat("Sensitivity"));
-			OVolScript.SetVolume(PlayerPrefs.GetFloat("OverallVol"));
-			MVolScript.SetVolume (PlayerPrefs.GetFloat("MusicVol"));
+			FSScript.SetActive(bool.Parse (PlayerPrefs.GetString ("FullScreen", Screen.fullScreen.ToString())));
+			MIScript.SetActive(bool.Parse (PlayerPrefs.GetString ("Inverted", "False")));
+			MSScript.SetSens(PlayerPrefs.GetFloat("Sensitivity", 1.0f));
+			OVolScript.SetVolume(PlayerPrefs.GetFloat("OverallVol", 1.0f));
+			MVolScript.SetVolume (PlayerPrefs.GetFloat("MusicVol", 1.0f));
 
 			Screen.SetResolution( (int)res.x, (int)res.y, FSScript.GetValue() );
 		}

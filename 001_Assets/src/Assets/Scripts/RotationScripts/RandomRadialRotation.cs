@@ -141,8 +141,8 @@ public class RandomRadialRotation : MonoBehaviour
 		//If the players distance to the point is greater than the original
 		if(currDist > initialDistance)
 		{
-			//Lerp to the original points distance  (center point)
-			transform.position = Vector3.Lerp(transform.position,centerPoint.position,
+			//Lerp to the original points distance  (rotation origin)
+			transform.position = Vector3.Lerp(transform.position,rotOrigin.position,
 				Time.deltaTime * catchSpeed);
 		}
 		

@@ -54,7 +54,7 @@ public class Damage : MonoBehaviour
 		//collect velocity from collision
 		velocity = collision.relativeVelocity.magnitude/2;
 		//Collect mass from collider rigidbody
-		mass = collision.rigidbody.mass;
+		mass = collision.rigidbody ? collision.rigidbody.mass : 0;
 		//damage
 		damage = (mass * velocity);
 		
