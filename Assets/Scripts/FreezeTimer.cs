@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class FreezeTimer : MonoBehaviour {
 	public float timer;
-	float mass;
+	float freezeDuration;
 	public float maxHeight=50;
 	public GameObject FreezeSound;
 	bool doOnce=true;
@@ -19,7 +19,7 @@ public class FreezeTimer : MonoBehaviour {
 	void Awake(){
 		thePlayer=GameObject.FindGameObjectWithTag("Player");
 		if (gameObject.tag!="SpecialCrate2"){
-			mass=(10/rigidbody.mass*25);}else{mass=(10/rigidbody.mass*600);}//if object is one of the crates, mass is changed for the second arrow type (squash, stretch)
+			freezeDuration=(10/rigidbody.mass*25);}else{freezeDuration=(10/rigidbody.mass*600);}//if object is one of the crates, freezeDuration is changed for the second arrow type (squash, stretch)
 	}
 	// Update is called once per frame
 	void Update () {
@@ -38,10 +38,10 @@ public class FreezeTimer : MonoBehaviour {
 		} 
 		if (frozenBool==true){					
 			timer+=Time.deltaTime;							//controls when an object is frozen
-			float e=Mathf.Clamp(timer/mass,0.0f,1.0f);		//o-1 timer based on mass, used to interpolate shader 
+			float e=Mathf.Clamp(timer/freezeDuration,0.0f,1.0f);		//o-1 timer based on mass, used to interpolate shader 
 			renderer.material.SetFloat("_Frozen", 1-e);
 			rigidbody.isKinematic=true;
-			if(timer>=mass){
+			if(timer>=freezeDuration){
 				if (Vector3.Distance(thePlayer.transform.position,transform.position)<impactDist){
 				Destroy(Instantiate(UnFreezeSound,transform.position, transform.rotation),2.0f);
 					UnFreezeSound.audio.Stop();

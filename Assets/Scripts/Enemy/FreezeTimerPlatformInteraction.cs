@@ -3,7 +3,7 @@ using UnityEngine;
 public class FreezeTimerPlatformInteraction : MonoBehaviour
 {
 	public float timer; //float to record how long the platform has been frozen
-	private float mass; //Value to know how long to wait before refeeze
+	private float freezeDuration; //Value to know how long to wait before refeeze
 	public float maxHeight = 50.0f;
 	private bool doOnce = true;
 
@@ -29,7 +29,7 @@ public class FreezeTimerPlatformInteraction : MonoBehaviour
 	{
 		thePlayer = GameObject.FindGameObjectWithTag("Player");
 		//This basically takes your mass and reverses it
-		mass = ((10.0f/rigidbody.mass) * 25.0f);
+		freezeDuration = ((10.0f/rigidbody.mass) * 25.0f);
 		originalParent = transform.parent;
 		
 	}
@@ -63,11 +63,11 @@ public class FreezeTimerPlatformInteraction : MonoBehaviour
 				}
 				doOnce = false;
 			}
-			float thefloat = Mathf.Clamp(timer/mass, 0.0f, 1.0f);
+			float thefloat = Mathf.Clamp(timer/freezeDuration, 0.0f, 1.0f);
 			//This effect is for arrow voodoo
 			renderer.material.SetFloat("_Frozen",1.0f - thefloat);
 			timer += Time.deltaTime; //Keep track of timer
-			if (timer >= mass)//If it is
+			if (timer >= freezeDuration)//If it is
 			{
 				//Unfreeze sound
 				if(Vector3.Distance(thePlayer.transform.position,transform.position) < impactDist)

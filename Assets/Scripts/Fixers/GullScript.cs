@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GullScript : MonoBehaviour {
 	
-	// NOTE: THlS SCRIPT DOES NOT MOVE THE NODES FOR YOU!
+	// NOTE: THIS SCRIPT DOES NOT MOVE THE NODES FOR YOU!
 	
 	public Transform[] DestNodes;
 	public float FlyingSpeed = 2f;

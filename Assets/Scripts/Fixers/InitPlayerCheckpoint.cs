@@ -19,11 +19,11 @@ public class InitPlayerCheckpoint : MonoBehaviour {
 			PlayerObj.transform.position = Storage.playerPosition;
 			PlayerObj.transform.rotation = Storage.playerRotation;
 			
-			Secondary();
+			RestoreCoins();
 		}
 	}
 	
-	void Secondary(){
+	void RestoreCoins(){
 		//Give the player their stored coins back
 		HUD.SetCoinage(Storage.Coinage);
 	}

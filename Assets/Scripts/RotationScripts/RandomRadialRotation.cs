@@ -50,11 +50,11 @@ public class RandomRadialRotation : MonoBehaviour
 		}
 		
 		//Distance it starts out 
-		Vector3 errand = rotOrigin.position - transform.position;
-		initialDistance = errand.magnitude;
+		Vector3 originOffset = rotOrigin.position - transform.position;
+		initialDistance = originOffset.magnitude;
 	}
 	
-	//This feKm is for child player transform and will try to rotate around the parent
+	//This function is for child player transform and will try to rotate around the parent
 	void Update ()
 	{
 		//Get the distance relative to radial bounds degree you want to turn
@@ -73,7 +73,7 @@ public class RandomRadialRotation : MonoBehaviour
 			break;
 		}
 		//Put all the point coords into their own vectors
-		//The origin of where to actually be rotating around that will LStretch
+		//The origin of where to actually be rotating around
 		Vector3 origin = new Vector3(rotOrigin.position.x, rotOrigin.position.y,
 			rotOrigin.position.z);
 		//The point that will dictate the axis of up
@@ -92,17 +92,17 @@ public class RandomRadialRotation : MonoBehaviour
 		///NORMALIZING THE UP POINT
 		//Subtract dist((up))
 		Vector3 subD = up - origin;
-		float sqrOrigin = Mathf.Sqrt(Mathf.Pow(subD.x,2) + Mathf.Pow(subD.y,2) +
+		float upLength = Mathf.Sqrt(Mathf.Pow(subD.x,2) + Mathf.Pow(subD.y,2) +
 			Mathf.Pow(subD.z,2));
 		//origin newY after normalize
-		Vector3 nUp = new Vector3(subD.x/sqrOrigin,subD.y/sqrOrigin
-			,subD.z/sqrOrigin);
+		Vector3 nUp = new Vector3(subD.x/upLength,subD.y/upLength
+			,subD.z/upLength);
 		
 		//ROTATION ONTO THE AXIS
 		//Trig 
-		float altMag = Mathf.Cos(rotationAngle);
-		float altMagn = (1 - (Mathf.Cos(rotationAngle)));
-		float expo = Mathf.Sin(rotationAngle);
+		float cosAngle = Mathf.Cos(rotationAngle);
+		float oneMinusCos = (1 - (Mathf.Cos(rotationAngle)));
+		float sinAngle = Mathf.Sin(rotationAngle);
 
 		float x = nUp.x;
 		float y = nUp.y;
@@ -110,19 +110,19 @@ public class RandomRadialRotation : MonoBehaviour
 		
 		//Roation Matrix stuff
 		//Top columns
-		float topCol1 = (altMagn * Mathf.Pow(x,2)) + altMag;
-		float topCol2 = (altMagn * x * y) - (expo * z);
-		float topCol3 = (altMagn * x * z) + (expo * y);
+		float topCol1 = (oneMinusCos * Mathf.Pow(x,2)) + cosAngle;
+		float topCol2 = (oneMinusCos * x * y) - (sinAngle * z);
+		float topCol3 = (oneMinusCos * x * z) + (sinAngle * y);
 		
 		//Second column
-		float midCol1 = (altMagn * x * y) + (expo * z);
-		float midCol2 = (altMagn * Mathf.Pow(y,2)) + altMag;
-		float midCol3 = (altMagn * y * z) - (expo * x);
+		float midCol1 = (oneMinusCos * x * y) + (sinAngle * z);
+		float midCol2 = (oneMinusCos * Mathf.Pow(y,2)) + cosAngle;
+		float midCol3 = (oneMinusCos * y * z) - (sinAngle * x);
 		
 		//Third column
-		float thirdCol1 = (altMagn * x * z) - (expo * y);
-		float thirdCol2 = (altMagn * y * z) + (expo * x); 
-		float thirdCol3 = (altMagn * Mathf.Pow(z,2)) + altMag;
+		float thirdCol1 = (oneMinusCos * x * z) - (sinAngle * y);
+		float thirdCol2 = (oneMinusCos * y * z) + (sinAngle * x); 
+		float thirdCol3 = (oneMinusCos * Mathf.Pow(z,2)) + cosAngle;
 		
 		//Rotate the whole world around the player coords
 		nVect.x = (topCol1 * minPlay.x) + (topCol2 * minPlay.y) + (topCol3 * minPlay.z);
@@ -134,7 +134,7 @@ public class RandomRadialRotation : MonoBehaviour
 		//Move the player dest
 		transform.position = newDest;
 		
-		//Check the KnCurrnet distance against original necessary height distance and
+		//Check the current distance against original necessary height distance and
 		//rate that the player is returned to original 'plane'
 		Vector3 lostDistance = rotOrigin.position - transform.position;
 		float currDist = lostDistance.magnitude;
