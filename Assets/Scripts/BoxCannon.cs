@@ -99,8 +99,7 @@ public class BoxCannon : MonoBehaviour
 		
 	public virtual void Awake() {
 		dof = (DepthOfField)Camera.main.GetComponent(typeof(DepthOfField));
-		GameObject pGO = GameObject.FindWithTag("Player");
-		player = pGO.transform;
+		player = GameObject.FindWithTag("Player").transform;
 	}
 	
 	public	virtual IEnumerator Start() {
@@ -223,14 +222,12 @@ public class BoxCannon : MonoBehaviour
 		t.parent = null;
 		// <remarks> Vector that points to player, set by magnitude </remarks>
 		Vector3 velocity = (player.position - t.position).normalized * td.magnitude;
-		float distance = Vector3.Distance(player.position, transform.position);
 		
-    Transform mt = animationTarget.transform;
     Vector3 iDir = Vector3.zero;
 		iDir.x = Random.Range(td.XRnd.x, td.XRnd.y);
 		iDir.y = Random.Range(td.YRnd.x, td.YRnd.y);
 		iDir.z = Random.Range(td.ZRnd.x, td.ZRnd.y);
-    iDir = mt.InverseTransformDirection(iDir);
+    iDir = animationTarget.transform.InverseTransformDirection(iDir);
     velocity += iDir;
 
 		// <remarks> Spin box at random speed /w random velocity </remarks>

@@ -24,8 +24,7 @@ public class FreezeTimer : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		//shader notation to pass pos/radius to box object to enable special shader effects [localized]
-		Vector4 objWorldPosition;
-		objWorldPosition = renderer.bounds.center;
+		Vector4 objWorldPosition = renderer.bounds.center;
 		float objRadius=renderer.bounds.extents.magnitude;
 		renderer.material.SetVector("_ObjWorldPosition", objWorldPosition); 
 		renderer.material.SetFloat("_ObjRadius", objRadius);

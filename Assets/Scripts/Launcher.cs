@@ -73,12 +73,12 @@ public class Launcher : MonoBehaviour {
 			if (HUDobj.GetPaused()==false){
 			if (Input.GetButtonDown ("Fire1")) {
 				if(finalArrow==true){
-					Destroy((GameObject)Instantiate(ControlArrow, projectileOrigin.transform.position, transform.rotation), time);
+					Destroy(Instantiate(ControlArrow, projectileOrigin.transform.position, transform.rotation), time);
 					Delay=true;
 					Ready=false;
 					return;
 				}else{
-				Destroy((GameObject)Instantiate(ArrowStartEffect, projectileOrigin.transform.position, transform.rotation), time);
+				Destroy(Instantiate(ArrowStartEffect, projectileOrigin.transform.position, transform.rotation), time);
 				Instantiate(Arrow1, projectileOrigin.transform.position, transform.rotation);
 				Delay=true;
 				Ready=false;
@@ -86,12 +86,12 @@ public class Launcher : MonoBehaviour {
 			}
 			if (Input.GetButtonDown ("Fire2")) {
 				if(finalArrow==true){
-					Destroy((GameObject)Instantiate(ControlArrow, projectileOrigin.transform.position, transform.rotation), time);
+					Destroy(Instantiate(ControlArrow, projectileOrigin.transform.position, transform.rotation), time);
 					Delay=true;
 					Ready=false;
 					return;
 				}else{
-				Destroy((GameObject)Instantiate(ArrowStartEffect, projectileOrigin.transform.position, transform.rotation), time);
+				Destroy(Instantiate(ArrowStartEffect, projectileOrigin.transform.position, transform.rotation), time);
 				Instantiate(Arrow2, projectileOrigin.transform.position, transform.rotation);
 				Delay=true;
 				Ready=false;

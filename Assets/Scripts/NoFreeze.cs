@@ -32,8 +32,7 @@ public class NoFreeze : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Vector4 objWorldPosition;
-		objWorldPosition = renderer.bounds.center;
+		Vector4 objWorldPosition = renderer.bounds.center;
 		float objRadius = renderer.bounds.extents.magnitude;
 
 		renderer.material.SetVector("_ObjWorldPosition", objWorldPosition);

@@ -65,9 +65,7 @@ public class PlayerLevelSaver : MonoBehaviour {
 		if(!OnWeb && !IncludePlayer){
 			if(File.Exists(Application.dataPath + "/" + CPFileName)){
 				StreamReader PlyrTSR = new StreamReader(Application.dataPath + "/" + CPFileName);
-				XmlTextReader Reader = null;
-			
-				Reader = new XmlTextReader(PlyrTSR);
+				XmlTextReader Reader = new XmlTextReader(PlyrTSR);
 				Reader.XmlResolver = null;
 			
 				string elementName = string.Empty;

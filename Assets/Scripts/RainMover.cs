@@ -25,7 +25,7 @@ public class RainMover : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		Vector4 camPos = (Vector4) transform.position;
+		Vector4 camPos = transform.position;
 		rainDropMaterial.SetVector("_CamPosition",camPos);
 		target.LookAt(transform,Vector3.right);
 		Transform camera = transform.parent;

@@ -13,9 +13,7 @@ public class SettingsInit : MonoBehaviour {
 	void Start () {
 		if(File.Exists(Application.dataPath + "/" + OptionsFileName)){
 			StreamReader PlyrTSR = new StreamReader(Application.dataPath + "/" + OptionsFileName);
-			XmlTextReader Reader = null;
-			
-			Reader = new XmlTextReader(PlyrTSR);
+			XmlTextReader Reader = new XmlTextReader(PlyrTSR);
 			Reader.XmlResolver = null;
 			
 			string elementName = string.Empty;

@@ -64,9 +64,7 @@ public class SettingsReader : MonoBehaviour {
 	private void ReadSettingsFile(){
 		if(File.Exists(Application.dataPath + "/" + OptionsFileName)){
 			StreamReader PlyrTSR = new StreamReader(Application.dataPath + "/" + OptionsFileName);
-			XmlTextReader Reader = null;
-			
-			Reader = new XmlTextReader(PlyrTSR);
+			XmlTextReader Reader = new XmlTextReader(PlyrTSR);
 			Reader.XmlResolver = null;
 			
 			string elementName = string.Empty;

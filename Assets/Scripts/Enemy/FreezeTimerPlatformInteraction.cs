@@ -57,8 +57,7 @@ public class FreezeTimerPlatformInteraction : MonoBehaviour
 				if(Vector3.Distance(thePlayer.transform.position,transform.position) < impactDist)
 				{
 					//Freeze sound
-					GameObject temp = Instantiate(FreezeSound,transform.position,transform.rotation) as GameObject;
-					Destroy(temp, 2.0f);
+					Destroy(Instantiate(FreezeSound,transform.position,transform.rotation), 2.0f);
 					FreezeSound.audio.Play();
 				}
 				doOnce = false;
@@ -72,8 +71,7 @@ public class FreezeTimerPlatformInteraction : MonoBehaviour
 				//Unfreeze sound
 				if(Vector3.Distance(thePlayer.transform.position,transform.position) < impactDist)
 				{
-					GameObject temp = Instantiate(UnFreezeSound,transform.position,transform.rotation) as GameObject;
-					Destroy(temp, 2.0f);
+					Destroy(Instantiate(UnFreezeSound,transform.position,transform.rotation), 2.0f);
 					UnFreezeSound.audio.Play();
 				}
 				rigidbody.isKinematic = false; // Bring back it's physics
@@ -133,16 +131,14 @@ public class FreezeTimerPlatformInteraction : MonoBehaviour
 				{
 					foreach(ContactPoint contact in collision.contacts)
 					{
-						GameObject hitEffect = Instantiate(GroundHitEffect,contact.point,Quaternion.identity)as GameObject;
-						Destroy(hitEffect,2.0f);
+						Destroy(Instantiate(GroundHitEffect,contact.point,Quaternion.identity), 2.0f);
 						
 					}
 				}
 				GroundHitBool = false;
 				if(Vector3.Distance(thePlayer.transform.position,transform.position) < impactDist)
 				{	
-					GameObject temp = Instantiate(GroundHitSound,transform.position,transform.rotation) as GameObject;
-					Destroy(temp,2.0f);
+					Destroy(Instantiate(GroundHitSound,transform.position,transform.rotation), 2.0f);
 					if(GroundHitSound != null)
 					{
 						GroundHitSound.audio.Play();

@@ -64,8 +64,7 @@ public class LevelInit : MonoBehaviour {
 				
 				//file stuff
 				StreamReader readStream = new StreamReader(Application.dataPath+"/"+CPFileName);		//Read is self explanatory
-				XmlTextReader reader = null;																		//Sets up a reader for an XML file (which our file is structured like)
-				reader = new XmlTextReader(readStream);
+				XmlTextReader reader = new XmlTextReader(readStream);																		//Sets up a reader for an XML file (which our file is structured like)
 				reader.XmlResolver = null;
 				string CurrNode = string.Empty;	//Keep track of the current node
 				

@@ -69,8 +69,7 @@ public class LoadGameBtn : MonoBehaviour {
 		}
 		else{
 			StreamReader readStream = new StreamReader(Application.dataPath+"/"+CPFileName);		//Sets up a streamReader to read XML - specified earlier
-			XmlTextReader reader = null;															//Utilize reader in XML format
-			reader = new XmlTextReader(readStream);												//populate 
+			XmlTextReader reader = new XmlTextReader(readStream);															//Utilize reader in XML format
 			reader.XmlResolver = null;
 			
 			

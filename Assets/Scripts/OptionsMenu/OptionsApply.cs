@@ -192,9 +192,7 @@ public class OptionsApply : MonoBehaviour
 
 		//SAVE FILE INTERPRETATION
 		System.IO.StreamReader FileReader = new System.IO.StreamReader( Application.dataPath + "/" + OptionsFileName );
-		XmlTextReader xmlFile;
-
-		xmlFile = new XmlTextReader( FileReader );
+		XmlTextReader xmlFile = new XmlTextReader( FileReader );
 		xmlFile.XmlResolver = null;
 
 		string CurElement = string.Empty;

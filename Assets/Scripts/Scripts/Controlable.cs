@@ -41,7 +41,7 @@ public class Controlable : MonoBehaviour
 		//targeting for the controlable
 		Vector3 bubblePosition = renderer.bounds.center;
 		float bubbleRadius = renderer.bounds.extents.magnitude;
-		renderer.material.SetVector("_ObjWorldPosition",(Vector4)bubblePosition);
+		renderer.material.SetVector("_ObjWorldPosition",bubblePosition);
 		renderer.material.SetFloat("_ObjRadius",bubbleRadius);
 		
 		

@@ -62,8 +62,7 @@ public class Damage : MonoBehaviour
 		//Check for death
 		if(damage > DamageThreshold)
 		{
-		    GameObject temp = Instantiate(DeathSound,transform.position,transform.rotation) as GameObject;
-			Destroy(temp,1.0f);
+		    Destroy(Instantiate(DeathSound,transform.position,transform.rotation), 1.0f);
 			DeathSound.audio.Play();
 			
 			
@@ -93,8 +92,7 @@ public class Damage : MonoBehaviour
 		if(damage > DamageThreshold)
 		{
 			
-		    GameObject temp = Instantiate(DeathSound,transform.position,transform.rotation) as GameObject;
-			Destroy (temp,1.0f);
+		    Destroy(Instantiate(DeathSound,transform.position,transform.rotation), 1.0f);
 			DeathSound.audio.Play();
 			
 			HUDobj.RemoveCoins(2);

@@ -19,8 +19,7 @@ public class TopSequence
     public void Awake ()
     { singleton = this ;
       List < Renderer > minotaurRendererList = new List < Renderer > () ;
-      Renderer [ ] minotaurChildRenderers = animationTarget . GetComponentsInChildren < Renderer > () ;
-      foreach ( Renderer r in minotaurChildRenderers )
+      foreach ( Renderer r in animationTarget . GetComponentsInChildren < Renderer > () )
       { if ( r . enabled )
         { r . enabled = false ;
           minotaurRendererList . Add ( r ) ;
@@ -68,8 +67,7 @@ public class TopSequence
     { if ( ! td . enabled ) return ;
       animationTarget . Play ( td . name ) ;
       PlayAudio ( animationTarget . transform . position, td . audioSettings ) ;
-      int i ;
-      for ( i = 0 ; i < td . boxes . Length ; i ++ )
+      for ( int i = 0 ; i < td . boxes . Length ; i ++ )
       { StartCoroutine ( Throw ( td, td . boxes [ i ] ) ) ;
       }
     }
@@ -97,12 +95,11 @@ public class TopSequence
       newBox . isKinematic = false ;
       t . parent = null ;
       Vector3 velocity = ( player . position - t . position) . normalized * td . magnitude ;
-      Transform parentTransform = animationTarget . transform ;
       Vector3 localSpaceRandomVelocity = new Vector3 () ;
       localSpaceRandomVelocity . x = Random . Range ( td . XRnd . x, td . XRnd . y ) ;
       localSpaceRandomVelocity . y = Random . Range ( td . YRnd . x, td . YRnd . y ) ;
       localSpaceRandomVelocity . z = Random . Range ( td . ZRnd . x, td . ZRnd . y ) ;
-      localSpaceRandomVelocity = parentTransform . InverseTransformDirection ( localSpaceRandomVelocity ) ;
+      localSpaceRandomVelocity = animationTarget . transform . InverseTransformDirection ( localSpaceRandomVelocity ) ;
       velocity += localSpaceRandomVelocity ;
       if ( boxBreak ) boxBreak . enabled = true ;
       if ( minotaurKiller ) minotaurKiller . enabled = true ;
@@ -111,8 +108,7 @@ public class TopSequence
     }
 
     public void PlayAudio ( Vector3 position, AudioSetting [ ] a )
-    { int i ;
-      for ( i = 0 ; i < a . Length ; i ++ ) StartCoroutine ( PlayAudio ( position, a [ i ] ) ) ;
+    { for ( int i = 0 ; i < a . Length ; i ++ ) StartCoroutine ( PlayAudio ( position, a [ i ] ) ) ;
     }
     public IEnumerator PlayAudio ( Vector3 position, AudioSetting a )
     { if ( ! a . audioClip ) yield break ;
