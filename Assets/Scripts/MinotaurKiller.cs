@@ -7,8 +7,6 @@ using UnityEngine;
 [Serializable]
 public class MinotaurKiller : MonoBehaviour
 {
-	public MinotaurKiller() {
-	}
 	public virtual void OnCollisionEnter(Collision c) {
 		MinotaurRelay mr = c.collider.gameObject.GetComponent<MinotaurRelay>();
 		if (mr) {

@@ -9,9 +9,6 @@ public class MinotaurRelay : MonoBehaviour
 {
 	public	object topSequence = null;
 		
-	public MinotaurRelay() {
-	}
-	
 	public virtual void Start() {
 		topSequence = TopSequence.singleton;
 	}

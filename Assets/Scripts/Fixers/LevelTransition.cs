@@ -14,7 +14,7 @@ public class LevelTransition : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		HUDobj = (PlayerHUD) GameObject.Find("PlayerHUD").GetComponent("PlayerHUD");;
+		HUDobj = (PlayerHUD) GameObject.Find("PlayerHUD").GetComponent("PlayerHUD");
 	}
 	
 	// Update is called once per frame
