@@ -16,7 +16,7 @@ public static partial class Scenes
 			case 2: Scene2(); break;
 			case 3: Minotaur(); break;
 			case 4: Credits(); break;
-			default: Debug.Log("Scene '" + Names[level] + "' is not built yet."); break;
+			default: Debug.Log("Scene " + level + " is not built yet."); break;
 		}
 	}
 
