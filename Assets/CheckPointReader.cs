@@ -21,7 +21,7 @@ public class CheckPointReader : MonoBehaviour {
 	}
 	
 	void ReadFromDisk(){
-		StreamReader Load = new StreamReader(Application.dataPath+"/"+CPFileName);
+		using(StreamReader Load = new StreamReader(Application.dataPath+"/"+CPFileName)){
 		Debug.Log(Load.ReadLine());
 		playerPosition.x = float.Parse(Load.ReadLine());
 		playerPosition.y = float.Parse(Load.ReadLine());
@@ -37,6 +37,7 @@ public class CheckPointReader : MonoBehaviour {
 		Debug.Log(Load.ReadLine());
 		SceneNumber = Mathf.FloorToInt(float.Parse(Load.ReadLine()));
 		Load.Close();
+		}
 	}
 	
 	public int GetCoinCount()

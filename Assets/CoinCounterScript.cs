@@ -16,7 +16,7 @@ public class CoinCounterScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		BasePos = transform.localPosition;
-		transform.position = EndPos;
+		transform.localPosition = EndPos;
 		CoinAmountDisplay.text = CoinCount.ToString();
 	}
 	

@@ -96,7 +96,7 @@ public class DialogueBoxScript : MonoBehaviour {
 	string DivideMessage(string Message)
 	{
 		string[] split = Message.Split(" "[0]);
-		MultiLineMessage = new string[Mathf.CeilToInt(Message.Length/LineLength)+1];
+		MultiLineMessage = new string[Mathf.CeilToInt((float)Message.Length/LineLength)+1];
 		int ArrayLoad = 0;
 		int WordLoad = 0;
 		for(int ClearIndex = 0; ClearIndex<MultiLineMessage.Length; ClearIndex++)
@@ -106,7 +106,7 @@ public class DialogueBoxScript : MonoBehaviour {
 		
 		for(int WordIndex = 0; WordIndex<split.Length; WordIndex++)
 		{
-			if(split[WordIndex].Length+MultiLineMessage[ArrayLoad].Length+1 > LineLength && ArrayLoad<Mathf.CeilToInt(Message.Length/LineLength))
+			if(split[WordIndex].Length+MultiLineMessage[ArrayLoad].Length+1 > LineLength && ArrayLoad<Mathf.CeilToInt((float)Message.Length/LineLength))
 			{
 				ArrayLoad++;
 			}
@@ -121,7 +121,7 @@ public class DialogueBoxScript : MonoBehaviour {
 		}
 		
 		Message = string.Empty;
-		for(; WordLoad<MultiLineMessage.Length; WordLoad++)
+		for(; WordLoad<=ArrayLoad; WordLoad++)
 		{
 			Message += MultiLineMessage[WordLoad]+"\n";
 		}

@@ -25,7 +25,6 @@ public class GameSaveDisplay : MonoBehaviour {
 		if(Timer < TimeShown  && Visible)
 		{
 			transform.localPosition = Vector3.Lerp(transform.localPosition, BasePos, Time.deltaTime*Speed);
-			Timer += Time.deltaTime;
 		}else
 		{
 			if(Visible)

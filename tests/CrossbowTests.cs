@@ -60,7 +60,7 @@ public class CrossbowTests
 		game.Do("press Fire1", "hit LiftArrow(Clone) Box 50");
 		GameObject box = Play.Find("Box"), arrow = Play.Find("LiftArrow(Clone)");
 		Assert.True(box.rigidbody.velocity.y > 0 && !box.rigidbody.isKinematic);
-		Assert.True(Play.Find("BoxHitSound").audio.isPlaying && Play.Find("LiftEffectSound").audio.isPlaying);
+		Assert.True(Play.Find("BoxHitSound(Clone)").audio.isPlaying && Play.Find("LiftEffectSound(Clone)").audio.isPlaying);
 		Assert.Equal(1, Play.Count("LiftArrowHitEffect(Clone)"));
 		Assert.True(arrow.transform.parent == box.transform && !arrow.rigidbody && !arrow.collider);
 
@@ -127,6 +127,8 @@ public class CrossbowTests
 		float before;
 		do { before = box.rigidbody.velocity.magnitude; game.Frames(0.02f); } while (Frozen("ControlBox") > 0);
 		Assert.True(box.rigidbody.velocity.magnitude > before * 3);
+		game.Do("press Fire1", "hit ControlArrow(Clone)#2 ControlBox 50", "run 0.5", "press Fire1", "hit ControlArrow(Clone)#3 ControlBox 50", "run 1.1");
+		Assert.Equal(0, Play.Count("ControllableParent"));
 	}
 
 	[Fact]
@@ -178,9 +180,10 @@ public class CrossbowTests
 	{
 		Game game = Level();
 		game.Do("hit HingeBridge Arrow 5");
-		Assert.InRange(Play.Find("BridgeSound1").audio.pitch, 0.8f, 1.2f);
-		Assert.True(Play.Find("BridgeSound1").audio.isPlaying && !Play.Find("BridgeSound2").audio.isPlaying);
-		game.Do("hit RampBridge Crate 5", "hit RampBridge Crate 5");
+		Assert.InRange(Play.Find("BridgeSound1(Clone)").audio.pitch, 0.8f, 1.2f);
+		Assert.True(Play.Find("BridgeSound1(Clone)").audio.isPlaying && Play.Count("BridgeSound2(Clone)") == 0);
+		game.Do("hit RampBridge Arrow 5", "hit RampBridge Crate 5", "hit RampBridge Crate 5");
+		Assert.True(Play.Find("RampSound1(Clone)").audio.isPlaying && Play.Find("RampSound2(Clone)").audio.isPlaying);
 		Assert.Equal(1, Play.Count("RampSound2(Clone)"));
 		game.Do("run 2", "hit RampBridge Crate 5");
 		Assert.Equal(1, Play.Count("RampSound2(Clone)"));
@@ -193,7 +196,7 @@ public class CrossbowTests
 	{
 		Game game = Level();
 		game.Do("hit BridgeRail Crate 5");
-		Assert.True(Play.Find("BridgeSound2").audio.isPlaying);
+		Assert.True(Play.Find("BridgeSound2(Clone)").audio.isPlaying);
 		game.Do("stay PlatformSensor PlatformVolume");
 		Assert.Equal("MovingBase", Play.Find("Platform").transform.parent.name);
 	}

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -43,6 +44,7 @@ public class MenuTests
 		Play.Start(false, dir);
 		Assert.True(Screen.width == 800 && Screen.height == 600 && Screen.fullScreen);
 		Assert.Equal(0.25f, AudioListener.volume, 2);
+		Assert.DoesNotContain(Path.Combine(dir, "PlyrSettings.txo"), Directory.GetFiles("/proc/self/fd").Select(fd => new FileInfo(fd).LinkTarget));
 	}
 
 	[Fact]
@@ -132,6 +134,8 @@ public class MenuTests
 		game.Do("click CreditsButton", "run 2");
 		Assert.Equal("Credits", Application.loadedLevelName);
 		game.Do("click BackButton", "run 1");
+		Assert.Equal("Credits", Application.loadedLevelName);
+		game.Do("run 0.6");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
@@ -167,5 +171,8 @@ public class MenuTests
 		Assert.Equal("Intro", Application.loadedLevelName);
 		game.Do("run 1");
 		Assert.Equal("scene2", Application.loadedLevelName);
+
+		game.Do("load Intro", "set MovieScreen movie_playing.AutoLoadNextScene false", "run 10");
+		Assert.Equal("Intro", Application.loadedLevelName);
 	}
 }

@@ -27,6 +27,8 @@ public class Scene2Tests
 		Assert.Matches("<SceneNumber>2</SceneNumber><Player>0,1,0,[-0-9.,]*,0,0,0</Player><Coin>True</Coin><Coin>True</Coin><Coin>True</Coin><Crate>-3,0.5,2,0,0,0,1,</Crate><TimePlayed>", Play.Saved("LevelSave.txo"));
 		Assert.Contains("<BowInformation>True,False,False,False,False,</BowInformation>", Play.Saved("LevelSave.txo"));
 		Assert.True(Play.Find("GameSaved").transform.localPosition.x > -9);
+		game.Do("run 0.7");
+		Assert.True(Play.Find("GameSaved").transform.localPosition.x > -6);
 	}
 
 	[Fact]
@@ -85,7 +87,9 @@ public class Scene2Tests
 		game.Do("press C");
 		Assert.True(!Play.Find("ControlsCard").renderer.enabled && Play.Find("Player").active);
 
-		game.Do("press escape", "press Use");
+		game.Do("press escape", "press C", "press C");
+		Assert.True(Time.timeScale == 0.001f && !Play.Find("Player").active);
+		game.Do("press Use");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
@@ -93,6 +97,7 @@ public class Scene2Tests
 	public void ACoinCountsShowsTheCounterHidesAndIsSaved()
 	{
 		Game game = Level();
+		Assert.True(Play.Find("CoinCounter").transform.localPosition.y > 2);
 		game.Do("run 5", "enter Player Coin#2", "run 0.5");
 		Assert.Equal("1", Text("CoinAmount"));
 		Assert.True(Play.Find("CoinCounter").transform.localPosition.x < 9);
@@ -131,6 +136,8 @@ public class Scene2Tests
 		Assert.Equal("Guide", Text("DialogueName"));
 		Assert.Equal("The statues of this island\ntrade bows for coins, so\ngather every coin you find.\n", Text("DialogueText"));
 		Assert.Throws<System.ArgumentException>(() => Play.Find("MessageVolume"));
+		game.Do("load scene2", "set MessageVolume MessageVolume.Message \"aaaaaaaaaaaaaaaaaaaa bbbbbbbbbbbbbbbbbbbb cccccccccccccccc\"", "enter Player MessageVolume");
+		Assert.Equal("aaaaaaaaaaaaaaaaaaaa\nbbbbbbbbbbbbbbbbbbbb\ncccccccccccccccc\n", Text("DialogueText"));
 	}
 
 	[Fact]
@@ -139,6 +146,8 @@ public class Scene2Tests
 		Game game = Play.Start();
 		Play.Write("LevelSave.txo", Save);
 		game.Do("load scene2", "press escape", "mouse 512 384", "press Fire1");
+		Assert.Equal(1, Hud.GetCurrentBow());
+		game.Do("mouse 205 384", "press Fire1");
 		Assert.Equal(0, Hud.GetCurrentBow());
 		game.Do("mouse 358 384", "run 0.02");
 		Assert.Equal(1.125f, Play.Find("BowButton1").transform.localScale.x);
@@ -146,8 +155,6 @@ public class Scene2Tests
 		Assert.Equal(-2, Play.Find("SelectionCard").transform.localPosition.x, 3);
 		Assert.Equal(1, Hud.GetCurrentBow());
 		Assert.True(Play.Find("Bow1Mesh").renderer.enabled && !Play.Find("Bow0Mesh").renderer.enabled);
-		game.Do("mouse 205 384", "press Fire1");
-		Assert.Equal(0, Hud.GetCurrentBow());
 	}
 
 	[Fact]
@@ -182,6 +189,7 @@ public class Scene2Tests
 		Assert.False(Play.Find("Coin").GetComponent<CoinPickupScript>().GetActivity());
 		Assert.Equal("25", Text("CoinAmount"));
 		Assert.Equal(new[] { true, true, false, false, false }, Hud.GetUnlockedBows());
+		Assert.Equal(1, Hud.GetCurrentBow());
 		Assert.Equal(4, Hud.GetGullsKilled());
 		Assert.Equal("01:02:05", Text("TimeText"));
 		game.Do("run 0.1", "load scene2", "run 0.1", "load scene2", "run 0.1");
@@ -255,7 +263,7 @@ public class Scene2Tests
 		game.Do("run 0.1", "hit Player Ground 5", "enter Player Coin", "enter Player Coin#2", "enter Player Coin#3", "hit Player Crate 20");
 		Assert.DoesNotContain("Exception", Play.Log.ToString());
 		Assert.Equal("3", Text("CoinAmount"));
-		game.Do("hit Player Crate 30");
+		game.Do("hit Player Crate 30", "hit Player Crate 30");
 		Assert.Equal("1", Text("CoinAmount"));
 		Assert.True(Play.Find("DeathSound").audio.isPlaying);
 		Assert.False(Play.Find("Player").GetComponent<FPSInputController>().enabled);

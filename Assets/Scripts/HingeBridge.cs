@@ -16,14 +16,16 @@ public class HingeBridge : MonoBehaviour {
 	}
 	void OnCollisionEnter(Collision collision){
 			if (collision.gameObject.tag=="Arrow"){
-				Destroy(Instantiate(BridgeSound1,transform.position, transform.rotation),2.0f);
-				BridgeSound1.audio.pitch=Random.Range(0.8f,1.2f);
-				BridgeSound1.audio.Play();
+				GameObject sound = Instantiate(BridgeSound1,transform.position, transform.rotation) as GameObject;
+				Destroy(sound,2.0f);
+				sound.audio.pitch=Random.Range(0.8f,1.2f);
+				sound.audio.Play();
 		}
 			if (collision.gameObject.tag!="Arrow"){
-				Destroy(Instantiate(BridgeSound2,transform.position, transform.rotation),2.0f);
-				BridgeSound2.audio.pitch=Random.Range(0.8f,1.2f);
-				BridgeSound2.audio.Play();
+				GameObject sound = Instantiate(BridgeSound2,transform.position, transform.rotation) as GameObject;
+				Destroy(sound,2.0f);
+				sound.audio.pitch=Random.Range(0.8f,1.2f);
+				sound.audio.Play();
 			
 		}
 			

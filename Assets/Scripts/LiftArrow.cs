@@ -49,14 +49,16 @@ public class LiftArrow : MonoBehaviour {
 			collision.rigidbody.isKinematic=false;
 			
 			if (doOnce){
-				Destroy(Instantiate(BoxHitSound,transform.position, transform.rotation),1);
-				BoxHitSound.audio.pitch=Random.Range(0.4f,0.8f);
-				BoxHitSound.audio.Play();
+				GameObject boxSound = Instantiate(BoxHitSound,transform.position, transform.rotation) as GameObject;
+				Destroy(boxSound,1);
+				boxSound.audio.pitch=Random.Range(0.4f,0.8f);
+				boxSound.audio.Play();
 				Destroy(Instantiate(LiftArrowHitEffect,collision.contacts[0].point,Quaternion.identity),0.4f);
-				Destroy(Instantiate(LiftEffectSound,transform.position,transform.rotation),2);
-				LiftEffectSound.audio.Stop();
-				LiftEffectSound.audio.pitch=Random.Range(0.4f,0.8f);
-				LiftEffectSound.audio.Play();
+				GameObject liftSound = Instantiate(LiftEffectSound,transform.position,transform.rotation) as GameObject;
+				Destroy(liftSound,2);
+				liftSound.audio.Stop();
+				liftSound.audio.pitch=Random.Range(0.4f,0.8f);
+				liftSound.audio.Play();
 				doOnce=false;
 			}
 			
@@ -73,13 +75,15 @@ public class LiftArrow : MonoBehaviour {
 			collision.rigidbody.isKinematic=false;
 			
 			if (doOnce){
-				Destroy(Instantiate(BoxHitSound,transform.position, transform.rotation),1);
-				BoxHitSound.audio.pitch=Random.Range(0.4f,0.8f);
-				BoxHitSound.audio.Play();
+				GameObject boxSound = Instantiate(BoxHitSound,transform.position, transform.rotation) as GameObject;
+				Destroy(boxSound,1);
+				boxSound.audio.pitch=Random.Range(0.4f,0.8f);
+				boxSound.audio.Play();
 				Destroy(Instantiate(LiftArrowHitEffect,collision.contacts[0].point,Quaternion.identity),0.4f);
-				Destroy(Instantiate(LiftEffectSound,transform.position,transform.rotation),2);
-				LiftEffectSound.audio.pitch=Random.Range(0.4f,0.8f);
-				LiftEffectSound.audio.Play();
+				GameObject liftSound = Instantiate(LiftEffectSound,transform.position,transform.rotation) as GameObject;
+				Destroy(liftSound,2);
+				liftSound.audio.pitch=Random.Range(0.4f,0.8f);
+				liftSound.audio.Play();
 				doOnce=false;
 			}
 			

@@ -22,14 +22,16 @@ public class RampBridge : MonoBehaviour {
 	}
 	void OnCollisionEnter(Collision collision){
 		if (collision.gameObject.tag=="Arrow"){
-			Destroy(Instantiate(RampSound1,transform.position, transform.rotation),2.0f);
-			RampSound1.audio.pitch=Random.Range(0.8f,1.2f);
-			RampSound1.audio.Play();
+			GameObject sound = Instantiate(RampSound1,transform.position, transform.rotation) as GameObject;
+			Destroy(sound,2.0f);
+			sound.audio.pitch=Random.Range(0.8f,1.2f);
+			sound.audio.Play();
 		}
 		if (collision.gameObject.tag!="Arrow" && doOnce==true){
-			Destroy(Instantiate(RampSound2,transform.position, transform.rotation),2.0f);
-			RampSound2.audio.pitch=Random.Range(0.8f,1.2f);
-			RampSound2.audio.Play();
+			GameObject sound = Instantiate(RampSound2,transform.position, transform.rotation) as GameObject;
+			Destroy(sound,2.0f);
+			sound.audio.pitch=Random.Range(0.8f,1.2f);
+			sound.audio.Play();
 			doOnce=false;
 		}
 		

@@ -42,6 +42,7 @@ public class SettingsInit : MonoBehaviour {
 					break;
 				}
 			}
+			Reader.Close();
 		}
 		else{
 			Debug.Log("No settings found... Continuing to run with current settings.");

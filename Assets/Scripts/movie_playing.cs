@@ -57,7 +57,7 @@ public class movie_playing : MonoBehaviour {
 			blackFade.Trip();
 		}
 		
-		if(!movTex.isPlaying || AltTimer > AnimTime){//After movie plays
+		if(AutoLoadNextScene && (!movTex.isPlaying || AltTimer > AnimTime)){//After movie plays
 			Application.LoadLevel(NextScene);
 		}
 		

@@ -9,7 +9,7 @@ public class LightDirection:MonoBehaviour {
 		foreach(Light light in lights)
 		{
 			if(light.type == LightType.Spot)
-				Gizmos.DrawLine(light.transform.position, light.transform.forward);
+				Gizmos.DrawLine(light.transform.position, light.transform.position + light.transform.forward);
 		}
 		
 	}

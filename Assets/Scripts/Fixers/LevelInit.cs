@@ -162,6 +162,7 @@ public class LevelInit : MonoBehaviour {
 				                    Debug.Log("Found Player @ "+counter);
 								
 				                CoinCount = int.Parse(data[7]);
+			                BowType = int.Parse(data[8]);
 				                
 								HUDobj.SetCoinage(int.Parse(data[7]));
 								HUDobj.SetCurrentBow(int.Parse(data[8]));
@@ -199,7 +200,7 @@ public class LevelInit : MonoBehaviour {
 				Debug.Log("Save file does not exist yet. Skipping initilization of level from save state.");
 			}
 			
-			HUDobj.SetCurrentBow(0);
+			HUDobj.SetCurrentBow(BowType);
 		}
 		else if(loadLevel){
 			if(Application.loadedLevel == PlayerPrefs.GetInt("Level")){

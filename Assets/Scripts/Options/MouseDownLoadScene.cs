@@ -33,8 +33,6 @@ public class MouseDownLoadScene : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(tripped){
-			Timer+=Time.deltaTime;
-			
 			if(Timer < LoadDelay) Timer+=Time.deltaTime;	
 			else Timer = LoadDelay;
 			

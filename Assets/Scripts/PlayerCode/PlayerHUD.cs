@@ -138,7 +138,7 @@ public class PlayerHUD : MonoBehaviour
 		}
 
 		//Controller Mapping
-		if(!cMenu && Input.GetKeyUp (KeyCode.C) )
+		if(!cMenu && !Paused && Input.GetKeyUp (KeyCode.C) )
 		{
 			cMenu = true;
 			Time.timeScale = 0.001f;

@@ -75,6 +75,7 @@ public class Controlable : MonoBehaviour
 					rigidbody.velocity = rigidbody.velocity * velocityScale;
 				}
 				held = false;
+				Destroy(parent.gameObject);
 				renderer.material.SetFloat("_Frozen",0.0f);
 			}
 		}
@@ -86,6 +87,7 @@ public class Controlable : MonoBehaviour
 	{
 		//Basic math
 		//Make hte parent for the rigidbody some stuff
+		if(held) Destroy(parent.gameObject);
 		GameObject other = new GameObject("ControllableParent");
 		other.transform.parent = Camera.main.transform;
 		other.transform.position = transform.position;

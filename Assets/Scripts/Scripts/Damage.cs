@@ -60,7 +60,7 @@ public class Damage : MonoBehaviour
 		
 		
 		//Check for death
-		if(damage > DamageThreshold)
+		if(damage > DamageThreshold && !timerOn)
 		{
 		    Destroy(Instantiate(DeathSound,transform.position,transform.rotation), 1.0f);
 			DeathSound.audio.Play();
@@ -89,7 +89,7 @@ public class Damage : MonoBehaviour
 			damage = 150.0f;
 		}
 		
-		if(damage > DamageThreshold)
+		if(damage > DamageThreshold && !timerOn)
 		{
 			
 		    Destroy(Instantiate(DeathSound,transform.position,transform.rotation), 1.0f);
