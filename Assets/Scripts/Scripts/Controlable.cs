@@ -85,9 +85,9 @@ public class Controlable : MonoBehaviour
 	//Precusr to swing
 	public void Hold()
 	{
+		if(held) Destroy(parent.gameObject);
 		//Basic math
 		//Make hte parent for the rigidbody some stuff
-		if(held) Destroy(parent.gameObject);
 		GameObject other = new GameObject("ControllableParent");
 		other.transform.parent = Camera.main.transform;
 		other.transform.position = transform.position;
